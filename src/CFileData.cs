@@ -191,7 +191,7 @@ namespace ICalc
 			switch (ext)
 			{
 				case ".CSV":    // CSV, DTS or MGA
-					// The first non-empty comma field of line 1 identifies the CSV flavour. A null
+					// The first comma field of line 1 identifies the CSV flavour. A null
 					// result means the file could not be read.
 					string fileType = CSVFileHeaderType(Fpath);
 					if (fileType == null)
@@ -274,7 +274,7 @@ namespace ICalc
 			{
 				using (StreamReader streamReader = new StreamReader(Fpath))
 				{
-					string[] words = streamReader.ReadLine().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+					string[] words = streamReader.ReadLine().Split(',');
 					return words[0];
 				}
 			}
@@ -612,6 +612,73 @@ namespace ICalc
 			catch (Exception e)
 			{
 				MessageBox.Show("Error: " + e.Message, "ReadCSV_DTS()", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
+			}
+			Cursor.Current = Cursors.Default;
+			return true;
+		}
+
+		//========================================
+		// SAE sign convention format: the DTS rows, but the channel count comes from the first
+		// data row, as the "Test Date" row may be missing
+		//========================================
+		bool ReadCSV_SAESign(string Fpath)
+		{
+			string testDate = "";
+			string[] words;
+			double value = 0;
+			List<string[]> header = new List<string[]>();
+			CFileData.InitParms p = new InitParms();
+
+			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+			try
+			{
+				CFileData inFile = new CFileData();
+				inFile.FName = Fpath;
+				long lineNum;
+				using (StreamReader streamReader = new StreamReader(Fpath))
+				{
+					while (!double.TryParse((words = streamReader.ReadLine().Split(','))[0], out value))
+						header.Add(words.Select(w => w.Trim()).ToArray());
+					inFile.nChs = words.Length - 1;
+					// The data runs to the first row that does not start with a number
+					lineNum = 1;
+					while (!streamReader.EndOfStream && double.TryParse(streamReader.ReadLine().Split(',')[0], out value))
+						lineNum++;
+				}
+
+				foreach (string[] row in header)
+				{
+					string[] cells = row.Skip(1).Take(inFile.nChs).ToArray();
+					switch (row[0])
+					{
+						case "Test Date":						testDate = row[1]; break;
+						case "Test Time":						inFile.TestTime = testDate + " " + row[1]; break;
+						case "Test ID":							inFile.TestID = row[1]; break;
+						case "Test Description":				inFile.TestDesc = row[1]; break;
+						case "Sample Rate (Hz)":				p.slistSRate = cells; break;
+						case "ISO Channel Code":				p.slistISO = cells; break;
+						case "Channel Description":				p.slistDes = cells; break;
+						case "Software Filter (SAE Class)":		p.ilistCFC = cells.Select(c => c.ToInt() ?? 0).ToArray(); break;
+						case "Engineering Unit":				p.slistUnit = cells; break;
+						case "Sensor S/N":						p.slistSN = cells; break;
+						case "Scale Factor (EU/CNT)":			p.slistSF = cells; break;
+						case "Hardware AA Filter (-3dB)":		p.slistHWCF = cells; break;
+					}
+				}
+
+				inFile.TimeCh = ReadDataCh(Fpath, 0, 0, lineNum, null, false);
+				for (int i = 0; i < lineNum; i++)
+					inFile.TimeCh[i] *= 1000;		// convert to ms
+				p.nlistDataLength = Enumerable.Repeat(lineNum, inFile.nChs).ToArray();
+				p.dlistT0 = Enumerable.Repeat(inFile.TimeCh[0], inFile.nChs).ToArray();
+				p.dlistT1 = Enumerable.Repeat(inFile.TimeCh[lineNum - 1], inFile.nChs).ToArray();
+				inFile.InitChannels(p);
+				FData.Add(inFile);
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show("Error: " + e.Message, "ReadCSV_SAESign()", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
 			Cursor.Current = Cursors.Default;
@@ -1248,7 +1315,7 @@ namespace ICalc
 
 								Array.Resize(ref p.slistDes, numCh);
 								if (ides != 0)
-									p.slistDes[numCh-1] = words[8].Trim();
+									p.slistDes[numCh-1] = words[ides].Trim();
 								else
 									p.slistDes[numCh-1] = "";
 
@@ -1857,8 +1924,7 @@ namespace ICalc
 					inFile.TimeCh = time_Ch;
 					time_Chs.Add(time_Ch);
 				}
-				else if (!EqualTime(inFile.TimeCh.Length,inFile.TimeCh[0],inFile.TimeCh[inFile.TimeCh.Length-1],
-							time_Ch.Length,time_Ch[0],time_Ch[time_Ch.Length-1]))
+				else if (!time_Chs.Contains(time_Ch))
 					time_Chs.Add(time_Ch);
 			}
 
@@ -1875,8 +1941,6 @@ namespace ICalc
 							return false;
 
 						int ii = 0;
-						// time_Chs[0] throws if every checked file already had a matching TimeCh,
-						// because nothing was ever added.
 						double[] time_Ch = time_Chs[0];
 						for (int channel=0; channel < chkNodes.Count; channel++)
 						{

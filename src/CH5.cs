@@ -156,9 +156,7 @@ namespace ICalc
                 data = new double[datalen];
                 long i = startindex;
                 long j = 0;
-                // The loop bound is datalen, not startindex + datalen, so with startindex > 0
-                // fewer than datalen values are filled and the tail of data stays 0.
-                while (i < datalen)
+                while (j < datalen)
                 {
                     data[j] = rawdata[i] * factor;
                     i++;

@@ -88,8 +88,8 @@ namespace ICalc {
         }
 
         /// <summary>
-        /// Returns the text after &lt;distr= for the standard's menu section, or null when absent
-        /// or the file cannot be read.
+        /// Returns the text between &lt;distr= and the closing &gt; for the standard's menu section,
+        /// or null when absent or the file cannot be read.
         /// </summary>
         public string ReadDistrStatement(string std = "") {
             try {
@@ -110,7 +110,7 @@ namespace ICalc {
                                 }
                                 else if (menu == std) {
                                     if(strin.ToLower().StartsWith("<distr=")) {
-                                        return strin.Substring(7);
+                                        return strin.Substring(7, strin.Length - 8);
                                     }
                                 }
                             }
@@ -780,10 +780,7 @@ namespace ICalc {
                         continue;
                     }
                     main_sum_end = intgrl[i];
-                    // The mean is the integral difference divided by the sample count of the
-                    // window (i - n + 1), not by the elapsed time, so it depends on how Integral
-                    // scales its output.
-                    abar = ((main_sum_end - main_sum) / ((i) - (n) + 1));
+                    abar = ((main_sum_end - main_sum) / dt);
                     val = Math.Pow(abar, (2.5)) * dt / 1000; // convert back to seconds
                     if (val > maxHIC) {
                         maxHIC = val;

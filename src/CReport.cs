@@ -29,6 +29,78 @@ namespace ICalc
 		private object _oStartOfDoc;
 
 		/// <summary>
+		/// Makes a Word document of every tab (chart image or table picture) under its caption, from
+		/// the template named by report when there is one beside the program, then offers to save it.
+		/// </summary>
+		public CReport(string report)
+		{
+			_f1 = Form1.TheForm();
+			_report_style = report;
+			string templateFile = Path.Combine(System.Windows.Forms.Application.StartupPath, report + ".dotx");
+			List<string> inputs = dlgBookmarks(templateFile);
+			if (inputs != null && inputs[0] == "Cancel")
+				return;
+
+			object template = File.Exists(templateFile) ? templateFile : Missing.Value;
+			object mv = Missing.Value;
+			_oStartOfDoc = "\\startofdoc";
+			_oEndOfDoc = "\\endofdoc";
+			_WDapp = new Microsoft.Office.Interop.Word.Application();
+			_doc = _WDapp.Documents.Add(ref template, ref mv, ref mv, ref mv);
+			foreach (string s in _lBookmarkInputs)
+			{
+				object name = s.Split('\x1E')[0];
+				if (_doc.Bookmarks.Exists((string)name))
+					_doc.Bookmarks.get_Item(ref name).Range.Text = s.Split('\x1E')[1];
+			}
+
+			string distr = GetDistrStatement();
+			if (distr != null && !SelectionFind(distr))
+			{
+				Range rng = _doc.Bookmarks.get_Item(ref _oStartOfDoc).Range;
+				rng.Text = distr;
+				SetFormat(rng, 10, 1, null, null, 0, 12, WdParagraphAlignment.wdAlignParagraphCenter);
+				rng.InsertParagraphAfter();
+			}
+
+			// The tabs start on a paragraph of their own after the template's text.
+			_doc.Bookmarks.get_Item(ref _oEndOfDoc).Range.InsertParagraphAfter();
+			string img = Path.GetTempFileName();
+			foreach (TabPage pg in _f1.tabControl.TabPages)
+			{
+				Range rng = _doc.Bookmarks.get_Item(ref _oEndOfDoc).Range;
+				rng.Text = pg.Text;
+				SetFormat(rng, 14, 1, null, null, 12, 6, WdParagraphAlignment.wdAlignParagraphCenter);
+				rng.InsertParagraphAfter();
+				foreach (Control c in pg.Controls)
+				{
+					if (c is Chart)
+						((Chart)c).SaveImage(img, ChartImageFormat.Png);
+					else
+					{
+						var bmp = new Bitmap(c.Width, c.Height);
+						c.DrawToBitmap(bmp, c.ClientRectangle);
+						bmp.Save(img, ImageFormat.Png);
+					}
+					_doc.Bookmarks.get_Item(ref _oEndOfDoc).Range.InlineShapes.AddPicture(img);
+					_doc.Bookmarks.get_Item(ref _oEndOfDoc).Range.InsertParagraphAfter();
+				}
+			}
+			File.Delete(img);
+
+			var sv = new SaveFileDialog();
+			sv.Title = "Save Report As";
+			sv.Filter = "PDF (*.pdf)|*.pdf|XPS (*.xps)|*.xps|Word Document (*.docx)|*.docx";
+			if (sv.ShowDialog() == DialogResult.OK)
+			{
+				object fname = sv.FileName;
+				object fmt = new[] { WdSaveFormat.wdFormatPDF, WdSaveFormat.wdFormatXPS, WdSaveFormat.wdFormatXMLDocument }[sv.FilterIndex - 1];
+				_doc.SaveAs(ref fname, ref fmt);
+			}
+			_WDapp.Visible = true;
+		}
+
+		/// <summary>
 		/// Any Word exception is swallowed and reported as not found.
 		/// </summary>
 		private bool SelectionFind(object text, Range rng = null)

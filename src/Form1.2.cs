@@ -112,16 +112,13 @@ namespace ICalc
             // Channel list types --------
             switch (Properties.Settings.Default.ChannelListType)
             {
-                // Descriptions is taken as the designer's default check state, so no menu change
-                // is needed here.
-                case "Descriptions":    // If descriptions, set to this regardless
-                    break;
                 case "ISO Codes":       // ... else check if set to ISO codes
                     mnuSettings_ISOCodes.Checked = ctxMenuTree_ISOCodes.Checked = true;
                     mnuSettings_Descriptions.Checked = ctxMenuTree_Descriptions.Checked = false;
                     break;
-                // Unknown or empty values fall back to Descriptions and are written back, so
-                // treeView.Tag always holds one of the two names tested elsewhere.
+                // Descriptions, and unknown or empty values falling back to it, are checked and
+                // written back, so treeView.Tag always holds one of the two names tested elsewhere.
+                case "Descriptions":
                 default:
                     mnuSettings_Descriptions.Checked = ctxMenuTree_Descriptions.Checked = true;
                     mnuSettings_ISOCodes.Checked = ctxMenuTree_ISOCodes.Checked = false;

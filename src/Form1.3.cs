@@ -30,7 +30,7 @@ namespace ICalc
                             {
                                 TreeNode node0 = node;
 
-                                node2.Nodes.Remove(node);
+                                node1.Nodes.Remove(node);
                                 node1.Nodes.Insert(c - 1, node0);
                                 // The collection was just changed, so the inner enumeration must
                                 // stop here.

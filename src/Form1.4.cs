@@ -9,6 +9,7 @@ using System.IO.Compression;
 using System.Xml.Serialization;
 
 using System.Windows.Forms.DataVisualization.Charting;
+using Cursor = System.Windows.Forms.Cursor;
 using HDF5DotNet;
 
 using StringSpace;
@@ -264,11 +265,11 @@ namespace ICalc
                 else T0ind = 0;
 
                 // ************** INTEGRATE VELOCITY *********
-                if (Xopt == "v")
+                if (Xopt == "v" || Xopt == "v_b")
                 {
                     // The "_b" suffix exists only in tab and series names, to show that the
                     // baseline shift option was on.
-                    if (mnuSettings_BaselineShift.Checked)
+                    if (mnuSettings_BaselineShift.Checked && Xopt == "v")
                         Xopt += "_b";
 
                     // A single integration turns acceleration into velocity.
@@ -280,9 +281,9 @@ namespace ICalc
                     cg.GraphLineSeries(cg.UniqueSeries(Xopt + ":" + series), SerToolTip(tn), DataX, data, title, "Time (ms)", "Velocity (m/s)", bState_Char_MinMaxLabels, bState_Char_t0);
                 }
                 // ************** INTEGRATE TWICE FOR DISPLACEMENT ************    
-                else if (Xopt == "d")
+                else if (Xopt == "d" || Xopt == "d_b")
                 {
-                    if (mnuSettings_BaselineShift.Checked)
+                    if (mnuSettings_BaselineShift.Checked && Xopt == "d")
                         Xopt += "_b";
 
                     // Acceleration channels are integrated twice to reach displacement. Channels

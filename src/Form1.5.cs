@@ -9,7 +9,6 @@ using System.Text;
 using System.Drawing.Printing;
 
 using System.Windows.Forms.DataVisualization.Charting;
-using System.Windows.Forms.DataVisualization.Charting.Utilities;
 using ICalc.Properties;
 using StringSpace;
 

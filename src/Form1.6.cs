@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using System.Windows.Forms.DataVisualization.Charting;
+using Cursor = System.Windows.Forms.Cursor;
 using Microsoft.Win32;
 using HDF5DotNet;
 using StringSpace;

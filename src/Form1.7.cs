@@ -223,7 +223,7 @@ namespace ICalc
                 CFileData.CChData ch = (CFileData.CChData)nd.Tag;
                 // Conversion happens per node inside CheckUnits. Unlike the English conversion,
                 // there is no progress dialog here.
-                CFunctions.CheckUnits(ch.Data, true, nd);
+                CFunctions.CheckUnits(ch.Data = CFileData.ChData(nd), true, nd);
             }
         }
 
@@ -468,8 +468,10 @@ namespace ICalc
             Settings.Default.AutoConvMetric = mnuSettings_AutoConvToMetric.Checked;
             Settings.Default.FilterStd = _filter_std;
             Settings.Default.BaseLineShift = mnuSettings_BaselineShift.Checked;
-            // Settings are saved before Application.Exit.
+            // Settings are saved before Application.Exit, which closes this form again without
+            // this handler.
             Settings.Default.Save();
+            Closing -= Form_Closing;
             Application.Exit();
         }
 

@@ -8,11 +8,6 @@ using System.Data;
 
 using StringSpace;
 using static StringSpace.CStr;
-using FileDataSpace;
-using Chart2DSpace;
-using IARVSpace;
-using DFCorrSpace;
-using XYDataSpace;
 
 
 namespace ICalc

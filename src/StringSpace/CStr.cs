@@ -3,9 +3,9 @@ using System.Linq;
 
 namespace StringSpace
 {
-    public class CStr
+    public static class CStr
     {
-        public static string SubstringAt(string str, string beginswith, string endswith, bool bReturnNull = false)
+        public static string SubstringAt(this string str, string beginswith, string endswith, bool bReturnNull = false)
         {
             // A missing start marker makes the search begin at the start of the text.
             int i1 = str.IndexOf(beginswith);
@@ -21,7 +21,7 @@ namespace StringSpace
             return str.Substring(i1, i2-endswith.Length-i1+1);
         }
 
-        public static string SubstringAt(string str, string endswith, bool bReturnNull = false)
+        public static string SubstringAt(this string str, string endswith, bool bReturnNull = false)
         {
             // Returns the text before the first marker, or the whole text (or null) if there is
             // none.
@@ -34,7 +34,7 @@ namespace StringSpace
             return str.Substring(0, i);
         }
 
-        public static string SubstringAt(string str, int word0, int nwords = 1)
+        public static string SubstringAt(this string str, int word0, int nwords = 1)
         {
             // A ". " counts as a separator but a bare "." stays part of the word; an out-of-range
             // word0 gives "".
@@ -49,7 +49,7 @@ namespace StringSpace
 
             return strret;
         }
-        public static string ReplaceAt(string str, int i, string replacewith)
+        public static string ReplaceAt(this string str, int i, string replacewith)
         {
             if (i < 0) return str;
             // An index at or past the end appends at the end rather than padding up to the index.
@@ -78,7 +78,7 @@ namespace StringSpace
             return str;
 
         }
-        public static string ReplaceAt(string str, string beginswith, string endswith, string replacewith)
+        public static string ReplaceAt(this string str, string beginswith, string endswith, string replacewith)
         {
             int i1 = str.IndexOf(beginswith);
             // A missing start marker appends the replacement.
@@ -97,7 +97,7 @@ namespace StringSpace
         /// <summary>
         /// extracts the first number from a string, rounded to an integer
         /// </summary>
-        public static int? ToInt(string str)
+        public static int? ToInt(this string str)
         {
             if (str == null) return null;
             string strint = "";
