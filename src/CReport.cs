@@ -25,8 +25,8 @@ namespace ICalc
 		// Bin files with dual accel inputs at A and B will have style CPI_LSS or PC-Crash
 		// Bin files with an A and a B will have style CPI_HSS
 		private string _report_style;
-		private object _oEndOfDoc;
-		private object _oStartOfDoc;
+		private object _oEndOfDoc = "\\endofdoc";
+		private object _oStartOfDoc = "\\startofdoc";
 
 		/// <summary>
 		/// Makes a Word document of every tab (chart image or table picture) under its caption, from
@@ -43,15 +43,14 @@ namespace ICalc
 
 			object template = File.Exists(templateFile) ? templateFile : Missing.Value;
 			object mv = Missing.Value;
-			_oStartOfDoc = "\\startofdoc";
-			_oEndOfDoc = "\\endofdoc";
 			_WDapp = new Microsoft.Office.Interop.Word.Application();
 			_doc = _WDapp.Documents.Add(ref template, ref mv, ref mv, ref mv);
 			foreach (string s in _lBookmarkInputs)
 			{
-				object name = s.Split('\x1E')[0];
-				if (_doc.Bookmarks.Exists((string)name))
-					_doc.Bookmarks.get_Item(ref name).Range.Text = s.Split('\x1E')[1];
+				string[] pair = s.Split('\x1E');
+				object name = pair[0];
+				if (_doc.Bookmarks.Exists(pair[0]))
+					_doc.Bookmarks.get_Item(ref name).Range.Text = pair[1];
 			}
 
 			string distr = GetDistrStatement();

@@ -322,7 +322,7 @@ namespace ICalc
         private void tbnVelocity_Click(object sender, EventArgs e)
         {
             ToolStripDropDownItem tbV = (ToolStripDropDownItem)sender;
-            if (!tbV.Pressed)
+            if (!tbV.DropDown.Visible)
                 Graph("v", Control.ModifierKeys == Keys.Control);
         }
 
@@ -340,7 +340,7 @@ namespace ICalc
         private void tbnDsp_Click(object sender, EventArgs e)
         {
             ToolStripDropDownItem tbD = (ToolStripDropDownItem)sender;
-            if (!tbD.Pressed)
+            if (!tbD.DropDown.Visible)
                 Graph("d", Control.ModifierKeys == Keys.Control);
         }
 
@@ -360,7 +360,7 @@ namespace ICalc
         private void tbnHIC_Click(object sender, EventArgs e)
         {
             ToolStripDropDownItem tbHIC = (ToolStripDropDownItem)sender;
-            if (!tbHIC.Pressed) Graph3Nodes("HIC", Control.ModifierKeys == Keys.Control);
+            if (!tbHIC.DropDown.Visible) Graph3Nodes("HIC", Control.ModifierKeys == Keys.Control);
         }
 
         /// <summary>

@@ -163,14 +163,13 @@ namespace ICalc
             ctl.Controls.Add(_dGV);
 
             // Populate a new data table and bind it to the DataGridView.
-            _dGV.DataSource = _tbl;
-
             _tbl.Columns.Add("File", typeof(string));
             _tbl.Columns.Add("Channel", typeof(string));
             _tbl.Columns.Add("IARV", typeof(string));
             _tbl.Columns.Add("+/-Max", typeof(string));
             _tbl.Columns.Add("Time/[dt] (ms)", typeof(string));
             _tbl.Columns.Add("%IARV", typeof(string));
+            _dGV.DataSource = _tbl;
 
             FormatDataGridView(ref _dGV);
 
@@ -294,8 +293,6 @@ namespace ICalc
             ctl.Controls.Add(_dGV);
 
             // Populate a new data table and bind it to the DataGridView.
-            _dGV.DataSource = _tbl;
-
             _tbl.Columns.Add("Description", typeof(string));
             _tbl.Columns.Add("Sensor S/N", typeof(string));
             _tbl.Columns.Add("ISO code", typeof(string));
@@ -308,6 +305,7 @@ namespace ICalc
             _tbl.Columns.Add("Time (ms)", typeof(string));
             _tbl.Columns.Add("Time Max", typeof(string));
             _tbl.Columns.Add("Pass/Fail", typeof(string));
+            _dGV.DataSource = _tbl;
             FormatDataGridView(ref _dGV);
             // Columns from Corridor onward are centred.
             for (int i = 3; i < _dGV.ColumnCount; i++)

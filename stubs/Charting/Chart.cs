@@ -134,6 +134,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     protected override void OnMouseDown(MouseEventArgs e)
     {
+      hover.Stop();
+      tip.Hide(this);
       if (e.Button == MouseButtons.Left)
       {
         var a = HitTest(e.X, e.Y).ChartArea;
@@ -355,7 +357,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
       Scale(a.vy, a.bar ? xr[0] : yr[0], a.bar ? xr[1] : yr[1], r.Height, a.bar);
       var vlabels = Labels(a.vy, a.bar, pts);
       Font fh = a.hx.LabelStyle.Font, fv = a.vy.LabelStyle.Font;
-      float lw = vlabels.Select(l => g.MeasureString(l.Text, fv).Width).DefaultIfEmpty(0).Max();
+      // Long labels wrap to at most 40% of the width.
+      float lw = Math.Min(r.Width * 0.4f, vlabels.Select(l => g.MeasureString(l.Text, fv).Width).DefaultIfEmpty(0).Max() + 1);
       float tv = a.vy.Title == "" ? 0 : g.MeasureString(a.vy.Title, a.vy.TitleFont).Height;
       float th = a.hx.Title == "" ? 0 : g.MeasureString(a.hx.Title, a.hx.TitleFont).Height;
       float lh = g.MeasureString("0", fh).Height;
@@ -367,8 +370,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
       a.vy.MajorGrid.Interval = a.vy.iv;
       Hit(plot, ChartElementType.PlottingArea, a, a);
 
-      DrawTicks(g, a, a.hx, Labels(a.hx, false, pts));
-      DrawTicks(g, a, a.vy, vlabels);
+      DrawTicks(g, a, a.hx, Labels(a.hx, false, pts), r.Width);
+      DrawTicks(g, a, a.vy, vlabels, lw);
       g.DrawRectangle(Pens.Black, plot.X, plot.Y, plot.Width, plot.Height);
       if (th > 0)
       {
@@ -397,7 +400,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     }
 
     /// <summary>Grid line and label at each label position inside the plot</summary>
-    void DrawTicks(Graphics g, ChartArea a, Axis ax, List<CustomLabel> labels)
+    void DrawTicks(Graphics g, ChartArea a, Axis ax, List<CustomLabel> labels, float width)
     {
       var plot = a.plot;
       bool h = ax == a.hx;
@@ -407,7 +410,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
           float v = ax.Map((l.FromPosition + l.ToPosition) / 2);
           if (!(v >= (h ? plot.Left : plot.Top) - 1 && v <= (h ? plot.Right : plot.Bottom) + 1)) continue;
-          var sz = g.MeasureString(l.Text, font);
+          var sz = g.MeasureString(l.Text, font, (int)width);
           RectangleF rc;
           if (h)
           {
@@ -419,7 +422,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             g.DrawLine(pen, plot.Left, v, plot.Right, v);
             rc = new RectangleF(plot.Left - 2 - sz.Width, v - sz.Height / 2, sz.Width, sz.Height);
           }
-          g.DrawString(l.Text, font, Brushes.Black, rc.Location);
+          g.DrawString(l.Text, font, Brushes.Black, rc);
           Hit(rc, ChartElementType.AxisLabels, l, a, ax);
         }
     }

@@ -73,8 +73,8 @@ namespace HDF5DotNet
         public enum CreateMode { ACC_TRUNC = 2 }
         public enum Scope { LOCAL = 0 }
 
-        public static H5FileId open(string name, OpenMode mode) => new H5FileId(N.Ck(N.H5Fopen(name, mode, 0), "H5Fopen " + name));
-        public static H5FileId create(string name, CreateMode mode) => new H5FileId(N.Ck(N.H5Fcreate(name, mode, 0, 0), "H5Fcreate " + name));
+        public static H5FileId open(string name, OpenMode mode) => new H5FileId(N.Ck(N.StrongClose(fapl => N.H5Fopen(name, mode, fapl)), "H5Fopen " + name));
+        public static H5FileId create(string name, CreateMode mode) => new H5FileId(N.Ck(N.StrongClose(fapl => N.H5Fcreate(name, mode, 0, fapl)), "H5Fcreate " + name));
         public static void close(H5FileId f) => N.Ck(N.H5Fclose(f.Id), "H5Fclose");
         public static void flush(H5FileId f, Scope scope) => N.Ck(N.H5Fflush(f.Id, scope), "H5Fflush");
     }
@@ -158,11 +158,23 @@ namespace HDF5DotNet
 
         internal static long Ck(long r, string call) => r >= 0 ? r : throw new Exception(call + " failed");
 
-        // The native type ids are exported variables that H5open sets, so they are read after it.
-        internal static long Native(H5T.H5Type type)
+        // Ids such as the native types are exported variables that H5open sets, so they are read after it.
+        static long Global(string name)
         {
             H5open();
-            return Marshal.ReadInt64(dlsym(lib, "H5T_" + type + "_g"));
+            return Marshal.ReadInt64(dlsym(lib, name));
+        }
+        internal static long Native(H5T.H5Type type) => Global("H5T_" + type + "_g");
+
+        // Files are opened with a strong close degree, so closing a file also closes what is still open in it
+        // and releases the file at once.
+        internal static long StrongClose(Func<long, long> open)
+        {
+            long fapl = Ck(H5Pcreate(Global("H5P_CLS_FILE_ACCESS_ID_g")), "H5Pcreate");
+            Ck(H5Pset_fclose_degree(fapl, 3), "H5Pset_fclose_degree");   // H5F_CLOSE_STRONG
+            long file = open(fapl);
+            Ck(H5Pclose(fapl), "H5Pclose");
+            return file;
         }
 
         [DllImport("libdl.so.2")] static extern IntPtr dlopen(string file, int mode);
@@ -171,6 +183,9 @@ namespace HDF5DotNet
         [DllImport(Lib)] internal static extern int H5open();
         [DllImport(Lib)] internal static extern int H5close();
         [DllImport(Lib)] internal static extern int H5Eset_auto2(long stack, IntPtr func, IntPtr data);
+        [DllImport(Lib)] static extern long H5Pcreate(long cls);
+        [DllImport(Lib)] static extern int H5Pset_fclose_degree(long fapl, int degree);
+        [DllImport(Lib)] static extern int H5Pclose(long plist);
         [DllImport(Lib)] internal static extern long H5Fopen(string name, H5F.OpenMode flags, long fapl);
         [DllImport(Lib)] internal static extern long H5Fcreate(string name, H5F.CreateMode flags, long fcpl, long fapl);
         [DllImport(Lib)] internal static extern int H5Fclose(long file);

@@ -9,30 +9,39 @@ using Xunit;
 
 namespace ICalc.Tests
 {
-    public class ReportTests
+    public class ReportTests : IDisposable
     {
+        private Form1 _f;
+        private static List<string> _labels;
+
+        // Remove All also clears the IARV table the program keeps in static fields, so the next
+        // window starts without it.
+        public void Dispose()
+        {
+            TestApp.Call(_f, "btnTabRemoveAll_Click", null, EventArgs.Empty);
+            _f.Dispose();
+        }
+
         [Fact]
         public void DefaultReportSavedAsDocxHoldsEachTabCaptionAndPicture()
         {
-            using (var f = GraphHeadAndChest())
-            {
-                var captions = f.tabControl.TabPages.Cast<TabPage>().Select(p => p.Text).ToList();
-                Assert.Equal(4, captions.Count);
-                Assert.Contains("IARV Table", captions);
+            Form1 f = GraphHeadXYZ();
+            var captions = f.tabControl.TabPages.Cast<TabPage>().Select(p => p.Text).ToList();
+            Assert.Equal(4, captions.Count);
+            Assert.Contains("IARV Table", captions);
 
-                string docx = Report(f, "Default Report Format");
-                using (var zip = ZipFile.OpenRead(docx))
+            string docx = Report(f, "Default Report Format");
+            using (var zip = ZipFile.OpenRead(docx))
+            {
+                string xml = new StreamReader(zip.GetEntry("word/document.xml").Open()).ReadToEnd();
+                int at = 0;
+                foreach (string caption in captions)
                 {
-                    string xml = new StreamReader(zip.GetEntry("word/document.xml").Open()).ReadToEnd();
-                    int at = 0;
-                    foreach (string caption in captions)
-                    {
-                        at = xml.IndexOf(caption, at);
-                        Assert.True(at > 0, caption);
-                    }
-                    Assert.Contains("DISTRIBUTION A. Approved for public release; distribution is unlimited.<", xml);
-                    Assert.Equal(4, zip.Entries.Count(e => e.FullName.StartsWith("word/media/") && e.Name.EndsWith(".png")));
+                    at = xml.IndexOf(caption, at);
+                    Assert.True(at > 0, caption);
                 }
+                Assert.Contains("DISTRIBUTION A. Approved for public release; distribution is unlimited.<", xml);
+                Assert.Equal(4, zip.Entries.Count(e => e.FullName.StartsWith("word/media/") && e.Name.EndsWith(".png")));
             }
         }
 
@@ -43,18 +52,16 @@ namespace ICalc.Tests
             File.Copy(TestApp.Data("report_template.dotx"), template, true);
             try
             {
-                using (var f = GraphHeadAndChest())
-                {
-                    Assert.Null(Report(f, "Sled Report", "Cancel"));
+                Form1 f = GraphHeadXYZ();
+                Assert.Null(Report(f, "Sled Report", "Cancel"));
 
-                    string docx = Report(f, "Sled Report", "OK", "ACME", "Crash 42");
-                    Assert.Equal(new[] { "Customer:", "Title:" }, _labels);
-                    using (var zip = ZipFile.OpenRead(docx))
-                    {
-                        string xml = new StreamReader(zip.GetEntry("word/document.xml").Open()).ReadToEnd();
-                        Assert.Contains("Customer: ACME<", xml);
-                        Assert.Contains("Title: Crash 42<", xml);
-                    }
+                string docx = Report(f, "Sled Report", "OK", "ACME", "Crash 42");
+                Assert.Equal(new[] { "Customer:", "Title:" }, _labels);
+                using (var zip = ZipFile.OpenRead(docx))
+                {
+                    string xml = new StreamReader(zip.GetEntry("word/document.xml").Open()).ReadToEnd();
+                    Assert.Contains("Customer: ACME<", xml);
+                    Assert.Contains("Title: Crash 42<", xml);
                 }
             }
             finally
@@ -63,21 +70,17 @@ namespace ICalc.Tests
             }
         }
 
-        private static List<string> _labels;
-
-        private static Form1 GraphHeadAndChest()
+        private Form1 GraphHeadXYZ()
         {
-            var f = new Form1();
+            ICalc.Properties.Settings.Default.Reset();
+            var f = _f = new Form1();
             f.Show();
-            TestApp.Call(f, "treeViewAdd", TestApp.Data("dts_headers.csv"), false);
+            TestApp.Call(f, "btnTabRemoveAll_Click", null, EventArgs.Empty);
+            TestApp.Call(f, "treeViewAdd", TestApp.Data("report_head.csv"), false);
             CIARVbtn.Set("FMVSS208");
-            TreeNodeCollection channels = TestApp.Field<TreeView>(f, "treeView").Nodes[0].Nodes;
-            foreach (string iso in new[] { "11HEAD0000H3ACXA", "11CHST0000H3ACXC" })
-            {
-                foreach (TreeNode n in channels)
-                    n.Checked = n.Text == iso;
-                TestApp.Call(f, "tbnGraph_Click", null, EventArgs.Empty);
-            }
+            foreach (TreeNode n in TestApp.Field<TreeView>(f, "treeView").Nodes[0].Nodes)
+                n.Checked = true;
+            TestApp.Call(f, "tbnGraph_Click", null, EventArgs.Empty);
             return f;
         }
 

@@ -41,8 +41,7 @@ namespace ICalc.Tests
         {
             using (Form1 f = new Form1())
             {
-                TreeNode file = Open(f, "dts_headers.csv");
-                file.Nodes.Cast<TreeNode>().Last().Checked = false;
+                foreach (TreeNode n in Open(f, "dts_headers.csv").Nodes) n.Checked = ((CFileData.CChData)n.Tag).Unit == "g";
                 TestApp.Field<ToolStripMenuItem>(f, "mnuSettings_BaselineShift").Checked = true;
                 TestApp.Call(f, "tbnVelocity_Click", TestApp.Field<ToolStripSplitButton>(f, "tbnVelocity"), EventArgs.Empty);
                 Chart chart = (Chart)f.tabControl.TabPages[0].Controls[0];
@@ -74,8 +73,8 @@ namespace ICalc.Tests
         public void MGADecimalCsvGetsCodesAndUnitsFromItsHeader()
         {
             CFileData fd = Read(TestApp.Data("mga_decimal.csv"));
-            Assert.Equal("MGA Test", fd.TestDesc);
             Assert.Equal(new[] { "g", "g", "N" }, fd.Channel.Select(c => c.Unit));
+            Assert.Equal(new[] { "00HEAD000000ACX0", "00CHST000000ACX0", "00NECKUP0000FOZ0" }, fd.Channel.Select(c => c.ISOcode));
         }
 
         [Fact]
