@@ -193,6 +193,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
     void hover_Tick(object sender, EventArgs e)
     {
       hover.Stop();
+      // A chart whose tab was removed while the pointer rested on it has no window to show in.
+      if (TopLevelControl == null) return;
       var args = new ToolTipEventArgs(HitTest(tipAt.X, tipAt.Y));
       if (GetToolTipText != null) GetToolTipText(this, args);
       if (args.Text != "") tip.Show(args.Text, this, tipAt.X + 10, tipAt.Y + 18, 5000);
