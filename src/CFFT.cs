@@ -28,13 +28,11 @@ namespace ICalc
             arr1 = Prepare(arr1);
 
             // Rescales after the inverse transform, which applies no 1/N factor of its own.
-            double scale = 2.0 / arr1.Length;
+            double scale = 1.0 / arr1.Length;
 
             double[] arr2 = new double[arr1.Length];
 
             new CFFT_MSDN().FFT(1, arr1, arr2);
-            // Each bin i is scaled together with its mirror bin N-i, but that bin gets the
-            // attenuation of frequency (N-i)*deltaF instead of i*deltaF.
             FFTLowPassFilterEq1(arr1, arr2, samplerate, cfc);
             new CFFT_MSDN().FFT(-1, arr1, arr2);
             // Cuts the padding back off so the output lines up sample for sample with the input.
@@ -56,7 +54,8 @@ namespace ICalc
             double strcfc = (cfc == 1000 ? 1650 : cfc * 5.0 / 3.0);
             for (int i = 0; i < rdata.Length; i++)
             {
-                double arg1 = i * deltaF / strcfc;
+                // Bin N-i holds the negative of frequency i*deltaF and gets the same attenuation.
+                double arg1 = Math.Min(i, rdata.Length - i) * deltaF / strcfc;
                 double arg2 = Math.Pow(arg1, 8);
                 // Butterworth-style gain 1/sqrt(1+x^8), four poles. At the corner x=1 it is
                 // 1/sqrt(2), about -3 dB.

@@ -1150,7 +1150,7 @@ namespace ICalc
 					}
 
 					// Grab the first time - we will assume same start time for all channels
-					double t0 = Convert.ToDouble(words[0]);
+					double t0 = Convert.ToDouble(words[0]) * 1000;
 
 					// Read the file so we know the data length
 					value = 0;
@@ -1163,8 +1163,8 @@ namespace ICalc
 							break;
 						lineNum++;
 					}
-					// t0 and t1 stay in the file's own units, while TimeCh below is scaled to ms.
-					double t1 = value;
+					// t0 and t1 in ms, as TimeCh below
+					double t1 = value * 1000;
 					p.nlistDataLength = new long[numCh];
 					for(int i = 0; i < numCh; i++)
 						p.nlistDataLength[i] = lineNum;
@@ -2034,9 +2034,10 @@ namespace ICalc
 								foreach (TreeNode node in chkNodes)
 								{
 									CFileData inFile = (CFileData)node.Parent.Tag;
-									// TestTime is split at the first space into date and time. An
-									// empty TestTime gives an empty date.
-									tstr += string.Format(",{0}",inFile.TestTime.Split(new[] {' '})[0]); 
+									// TestTime is split at the first space (or the 'T' of an ISO
+									// time stamp) into date and time. An empty TestTime gives an
+									// empty date.
+									tstr += string.Format(",{0}",inFile.TestTime.Split(new[] {' ', 'T'})[0]); 
 								}
 								outFile.WriteLine(tstr);
 								break;
@@ -2045,8 +2046,8 @@ namespace ICalc
 								foreach (TreeNode node in chkNodes)
 								{
 									CFileData inFile = (CFileData)node.Parent.Tag;
-									// A TestTime with no space throws here.
-									tstr += string.Format(",{0}",(inFile.TestTime != "")?inFile.TestTime.Split(new[] {' '})[1]:""); 
+									// A TestTime with neither a space nor a 'T' throws here.
+									tstr += string.Format(",{0}",(inFile.TestTime != "")?inFile.TestTime.Split(new[] {' ', 'T'})[1]:""); 
 								}
 								outFile.WriteLine(tstr);
 								break;

@@ -566,18 +566,12 @@ namespace ICalc
             // called also when closed or esc
             if (bAsk)
             {
-                // The progress dialog is hidden while the confirmation asks on this same form. Its
-                // label and position are saved first so they can be restored.
+                // The progress dialog is hidden while a dialog of its own asks for confirmation, at
+                // the same position; Mono can't show this modeless form again as a modal one.
                 Visible = false;
-                string text = _lbl.Text;
                 _location = Location;
-                if (ShowDialog("Cancel the current operation?", Text, "Continue", "") == "Continue")
+                if (new CMsgDlg().ShowDialog("Cancel the current operation?", Text, "Continue", "") == "Continue")
                 {
-                    _lbl.Text = text;
-                    // Removes the button that the confirmation added to this form, leaving the
-                    // original buttons.
-                    _buttons.Last().Dispose();
-                    _buttons.Remove(_buttons.Last());
                     Visible = true;
                     Form1.TheForm().MsgDlg = this;
                     return;

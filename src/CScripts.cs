@@ -330,7 +330,9 @@ namespace ICalc
             }
 
             // These run before Exit restores the standard, so the standard is still cleared while
-            // they are drawn.
+            // they are drawn. They take the checked channels, or every channel when none is.
+            foreach (var node in chkNodes)
+                node.Checked = true;
             f1.Graph3Nodes("HIC(15)");
             f1.Graph3Nodes("HIC(36)");
             f1.Graph3Nodes("HIC(d)");

@@ -44,6 +44,9 @@ namespace ICalc
             tabControl.MouseUp += new MouseEventHandler(tabControl_MouseUp);
 
             new CTimeRange(tbxT0, tbxT1);
+            // Mono lays a toolbar text box out no wider than its text box's minimum size.
+            tbxT0.TextBox.MinimumSize = tbxT1.TextBox.MinimumSize = new Size(52, 0);
+            toolStrip.PerformLayout();
             tbnTime.DropDownOpened += new System.EventHandler(tbnTime_DropDownClick);
             // ------------------------------
 

@@ -255,6 +255,8 @@ namespace ICalc
         // Insert a new tab page with a IARV table, but don't fill
         public void NewIARVtab()
         {
+            // Mono keeps the selected index on an insert in front, leaving the old page showing.
+            if (tabControl.SelectedTab != null) tabControl.SelectedTab.Hide();
             tabControl.TabPages.Insert(0, "IARV Table", "IARV Table");
             // The table sits at index 0 and the chart at 1, in front of any existing tabs.
             tabControl.TabPages.Insert(1, "IARV Chart", "IARV Chart");
@@ -265,6 +267,7 @@ namespace ICalc
         // The main tab with the Corridor table
         public void NewCorrTab()
         {
+            if (tabControl.SelectedTab != null) tabControl.SelectedTab.Hide();
             tabControl.TabPages.Insert(0, "Corridor Table", "Corridor Table");
             CCorrTable ta = new CCorrTable(tabControl.TabPages[0]);
             tabControl.SelectedTab = tabControl.TabPages[0]; // Must re-select, otherwise some texts will not be drawn

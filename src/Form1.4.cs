@@ -342,7 +342,7 @@ namespace ICalc
                         if (cg == null) cg = NewGraphTab(Xopt + ":" + strChanName + "...");
                         else AddTabText(cg.Tab, tn.Text, "");
 
-                        series = Xopt + ":" + series.UConcat(series, " - ");
+                        series = Xopt + ":" + strChanName.UConcat(series, " - ");
                         string eh = Xopt == "dR" ? "Relative Displacement (m)" : "Relative Velocity (m/s)";
                         cg.GraphLineSeries(cg.UniqueSeries(series), strRhoCh.UConcat(SerToolTip(tn), ""), DataX, data, title, "Time (ms)", eh, bState_Char_MinMaxLabels, bState_Char_t0);
                     }

@@ -714,7 +714,6 @@ namespace ICalc
                     // Shorter channels get blank cells once their data runs out, so all columns
                     // stay row-aligned.
                     if (k < nD.Data.Length) strB.Append(nD.Data[k]);
-                    else strB.Append("\t");
                 }
                 strB.AppendLine();
             }
@@ -758,7 +757,6 @@ namespace ICalc
                     }
                     if (node != chkNodes[0]) strB.Append("\t");
                     if (k < timeData.Length) strB.Append(timeData[k]);
-                    else strB.Append("\t");
                 }
                 strB.AppendLine();
             }
@@ -789,7 +787,6 @@ namespace ICalc
                     if (node != chkNodes[0]) strB.Append("\t");
                     String[] nodeToolTips = node.ToolTipText.Split('\n');
                     if (k < nodeToolTips.Length) strB.Append(nodeToolTips[k]);
-                    else strB.Append("\t");
                 }
                 strB.AppendLine();
             }

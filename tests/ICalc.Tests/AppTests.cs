@@ -35,13 +35,15 @@ namespace ICalc.Tests
 
     /// <summary>
     /// The test host is the entry program here, so the files Form1 reads beside the program go
-    /// beside the host.
+    /// beside the host. The result tables are static and would outlive an earlier test's window.
     /// </summary>
     public class BesideTestHost : BeforeAfterTestAttribute
     {
         public override void Before(MethodInfo methodUnderTest)
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IARV.icalc"), Path.Combine(Application.StartupPath, "IARV.icalc"), true);
+            new CIARVTable().Remove();
+            new CCorrTable().Remove();
         }
     }
 

@@ -93,5 +93,73 @@ namespace ICalc.Tests
                 }
             }
         }
+            [Fact]
+        public void FFTFilterKeepsAConstantSignal()
+        {
+            double[] data = new CFFT().FFTFilter(Enumerable.Repeat(5.0, 1000).ToArray(), 10000, 180);
+            Assert.InRange(data.Average(), 4.95, 5.05);
+        }
+
+        [Fact]
+        public void RelativeVelocityNamesBothChannels()
+        {
+            using (Form1 f = new Form1())
+            {
+                TreeNode[] g = Open(f, "dts_headers.csv").Nodes.Cast<TreeNode>().Where(n => ((CFileData.CChData)n.Tag).Unit == "g").ToArray();
+                foreach (TreeNode n in g[0].Parent.Nodes) n.Checked = g.Contains(n);
+                TestApp.Call(f, "tbnVel_RelVel_Click", null, EventArgs.Empty);
+                Chart chart = (Chart)f.tabControl.TabPages[0].Controls[0];
+                Assert.Equal("vR:" + g[0].Text + " - " + g[1].Text, chart.Series[0].Name);
+            }
+        }
+
+        [Fact]
+        public void TsvChannelTimesAreInMs()
+        {
+            CFileData.CChData ch = Read(TestApp.Data("dts_tab.tsv")).Channel[0];
+            Assert.Equal(-0.2, ch.t0, 9);
+            Assert.Equal(0.7, ch.t1, 9);
+        }
+
+        [Fact]
+        public void TrcChannelsSaveAsDtsCsvWithDateAndTime()
+        {
+            using (Form1 f = new Form1())
+            {
+                Open(f, "trc.txt");
+                string path = Path.Combine(Path.GetTempPath(), "slip_trc.csv");
+                Assert.True(new CFileData().SaveChannelsCSV_DTS(path, f.GetChkNodes()));
+                string[] lines = File.ReadAllLines(path);
+                Assert.StartsWith("Test Date,2021-03-04,", lines[1]);
+                Assert.StartsWith("Test Time,10:11:12,", lines[2]);
+            }
+        }
+
+        [Fact]
+        public void CopyDataKeepsColumnsPastAShortChannel()
+        {
+            using (Form1 f = new Form1())
+            {
+                File.WriteAllLines(TestApp.Data("dts_short.csv"), File.ReadAllLines(TestApp.Data("dts_headers.csv")).Take(28));
+                TreeNode[] heads = { Open(f, "dts_short.csv").Nodes[0], Open(f, "dts_headers.csv").Nodes[0] };
+                foreach (TreeNode file in TestApp.Field<TreeView>(f, "treeView").Nodes)
+                    foreach (TreeNode n in file.Nodes) n.Checked = heads.Contains(n);
+                TestApp.Call(f, "ctxMenuTree_ClipboardCopyData_Click", null, EventArgs.Empty);
+                string[] rows = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+                Assert.Equal("\t" + CFileData.ChData(heads[1])[6], rows[6]);
+            }
+        }
+            [Fact]
+        public void HILReportTakesHICOfTheCheckedFileOnly()
+        {
+            using (Form1 f = new Form1())
+            {
+                Open(f, "dts_head3.csv");
+                TreeNode file = Open(f, "report_head.csv");
+                foreach (TreeNode n in TestApp.Field<TreeView>(f, "treeView").Nodes[0].Nodes) n.Checked = false;
+                TestApp.Call(f, "mnuScripts_Click", new ToolStripMenuItem("HIL Report Script"), EventArgs.Empty);
+                Assert.Single(f.tabControl.TabPages.Cast<TabPage>(), t => t.Text.StartsWith("HIC(15)"));
+            }
+        }
     }
 }
