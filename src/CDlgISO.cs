@@ -9,7 +9,7 @@ namespace ICalc
     /// </summary>
     public class CDlgISO : CMsgDlg
     {
-        // Returns the 16 characters on OK, null on Cancel or Esc
+        // Returns the 16 characters in upper case on OK, null on Cancel or Esc
         public string ShowDialog(string title, string iso, string hint)
         {
             TextBox tbx = AddTextBox("", iso);
@@ -21,7 +21,7 @@ namespace ICalc
             {
                 return null;
             }
-            return tbx.Text.PadRight(16);
+            return tbx.Text.PadRight(16).ToUpper();
         }
     }
 }

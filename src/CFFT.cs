@@ -92,8 +92,8 @@ namespace ICalc
         #region Data extension
         /// <summary>
         /// Pads to NextPow2 length. post_extra samples go in front, mirrored about the first value
-        /// through 2*d-x and tapered to zero at index 0. The rest go behind, negated and tapered to
-        /// zero. With 10 samples and NextPow2=16, 3 go in front and 3 behind.
+        /// through 2*d-x and tapered to zero at index 0. The rest go behind, mirrored the same way
+        /// about the last value and tapered to zero. With 10 samples and NextPow2=16, 3 go in front and 3 behind.
         /// </summary>
         private double[] Prepare(double[] indata)
         {
@@ -117,7 +117,7 @@ namespace ICalc
             }
             for (int i = 1; i <= pre_extra; i++)
             {
-                retval[i + sum] = -indata[last - i] * (pre_extra - i) / pre_extra;
+                retval[i + sum] = (2 * indata[last] - indata[last - i]) * (pre_extra - i) / pre_extra;
             }
             return retval;
         }

@@ -570,7 +570,7 @@ namespace ICalc
                 // the same position; Mono can't show this modeless form again as a modal one.
                 Visible = false;
                 _location = Location;
-                if (new CMsgDlg().ShowDialog("Cancel the current operation?", Text, "Continue", "") == "Continue")
+                if (new CMsgDlg().ShowDialog("Cancel the current operation?", Text, "Continue", "Cancel") == "Continue")
                 {
                     Visible = true;
                     Form1.TheForm().MsgDlg = this;

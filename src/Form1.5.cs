@@ -883,6 +883,10 @@ namespace ICalc
         /// Mouse-up can change tabs when right-clicked the button appearance must follow
         public void tabControl_MouseUp(object sender, MouseEventArgs e)
         {
+            if (tabControl.SelectedTab == null)
+            {
+                return;
+            }
             // A right-click first selects the tab under the pointer so the context menu acts on
             // that tab and not the one that was active before.
             if (e.Button == MouseButtons.Right) // select the right clicked tab for context

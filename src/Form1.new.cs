@@ -78,7 +78,7 @@ namespace ICalc
                 filtdata1[-i] = bcoeff1 * filtdata[-i + 2] + bcoeff2 * filtdata[-i + 3] + bcoeff3 * filtdata[-i + 4] + bcoeff5 * filtdata1[-i + 1] + bcoeff6 * filtdata1[-i + 2];
             }
 
-            for (long i = 0; i < narrayLen; i++)
+            for (long i = 0; i <= narrayLen; i++)
             {
                 OutDat[i] = filtdata1[i];
             }

@@ -86,6 +86,9 @@ namespace ICalc.Tests
                 TestApp.Call(f, "mnuSettings_Descriptions_Click", null, EventArgs.Empty);
                 f.Close();
             }
+            // The closing handler's Application.Exit leaves a quit message behind, which would
+            // end the next modal loop in this process at once.
+            Application.DoEvents();
             using (var f = new Form1())
             {
                 Assert.Equal(917, f.Width);

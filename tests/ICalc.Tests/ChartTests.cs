@@ -163,5 +163,18 @@ namespace ICalc.Tests
                 File.Delete(png);
             }
         }
+
+        [Fact]
+        public void ClickWithNoGraphTabDoesNothing()
+        {
+            using (var f = new Form1())
+            {
+                f.Show();
+                TabControl tabs = TestApp.Field<TabControl>(f, "tabControl");
+                f.tabControl_MouseUp(tabs, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+                f.tabControl_MouseUp(tabs, new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0));
+                Assert.Equal(0, tabs.TabCount);
+            }
+        }
     }
 }

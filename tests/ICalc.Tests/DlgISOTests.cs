@@ -8,13 +8,13 @@ namespace ICalc.Tests
 {
     public class DlgISOTests
     {
-        // Runs act on the ISO dialog once the modal loop has shown it
-        private static void OnDialog(Action<CDlgISO> act)
+        // Runs act on the modal dialog once its loop has shown it; the test disposes the timer
+        private static Timer OnDialog<T>(Action<T> act) where T : Form
         {
             var t = new Timer { Interval = 100 };
             t.Tick += (s, e) =>
             {
-                var dlg = Application.OpenForms.OfType<CDlgISO>().FirstOrDefault();
+                var dlg = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Modal);
                 if (dlg != null)
                 {
                     t.Stop();
@@ -22,24 +22,27 @@ namespace ICalc.Tests
                 }
             };
             t.Start();
+            return t;
         }
 
         [Fact]
-        public void EditISOCodeChangesTypedPositionsAndKeepsTheRest()
+        public void EditISOCodeChangesTypedPositionsInUpperCaseAndKeepsTheRest()
         {
             using (var f = new Form1())
             {
                 var file = (TreeNode)TestApp.Call(f, "treeViewAdd", TestApp.Data("dts_headers.csv"), false);
                 file.Nodes[0].Checked = true;
                 string shown = null;
-                OnDialog(d =>
+                using (OnDialog<CDlgISO>(d =>
                 {
                     TextBox tbx = d.Controls.OfType<TextBox>().Single();
                     shown = tbx.Text;
-                    tbx.Text = "              Y ";
+                    tbx.Text = "              y ";
                     ((Button)d.AcceptButton).PerformClick();
-                });
-                TestApp.Call(f, "mnuEdit_ISOCode_Click", null, EventArgs.Empty);
+                }))
+                {
+                    TestApp.Call(f, "mnuEdit_ISOCode_Click", null, EventArgs.Empty);
+                }
                 Assert.Equal("11HEAD0000H3ACXA", shown);
                 Assert.Equal("11HEAD0000H3ACYA", ((CFileData.CChData)file.Nodes[0].Tag).ISOcode);
             }
@@ -49,8 +52,8 @@ namespace ICalc.Tests
         public void OKReturnsUntouchedPatternWithItsBlanks()
         {
             using (new Form1())
+            using (OnDialog<CDlgISO>(d => ((Button)d.AcceptButton).PerformClick()))
             {
-                OnDialog(d => ((Button)d.AcceptButton).PerformClick());
                 Assert.Equal("  ??????    ??? ", new CDlgISO().ShowDialog("ISO Match Pattern", "  ??????    ??? ", "blank = match any"));
             }
         }
@@ -59,9 +62,31 @@ namespace ICalc.Tests
         public void CancelReturnsNull()
         {
             using (new Form1())
+            using (OnDialog<CDlgISO>(d => d.CancelButton.PerformClick()))
             {
-                OnDialog(d => d.CancelButton.PerformClick());
                 Assert.Null(new CDlgISO().ShowDialog("Edit ISO Code", "11HEAD0000H3ACXA", ""));
+            }
+        }
+
+        [Fact]
+        public void EscOnProgressAsksAndOnlyCancelStopsTheOperation()
+        {
+            using (var f = new Form1())
+            {
+                f.Show();
+                CMsgDlg prg = new CMsgDlg().ShowProgress(f, "Working", "Script");
+                var esc = new KeyEventArgs(Keys.Escape);
+                using (OnDialog<CMsgDlg>(d => d.Controls.OfType<Button>().Single(b => b.Text == "Continue").PerformClick()))
+                {
+                    TestApp.Call(prg, "KeyDownHandler", prg, esc);
+                }
+                Assert.Null(prg.Result(0));
+                using (OnDialog<CMsgDlg>(d => d.CancelButton.PerformClick()))
+                {
+                    TestApp.Call(prg, "KeyDownHandler", prg, esc);
+                }
+                Assert.Equal("Cancel", prg.Result(0));
+                prg.Close();
             }
         }
     }

@@ -97,7 +97,15 @@ namespace ICalc.Tests
         public void FFTFilterKeepsAConstantSignal()
         {
             double[] data = new CFFT().FFTFilter(Enumerable.Repeat(5.0, 1000).ToArray(), 10000, 180);
-            Assert.InRange(data.Average(), 4.95, 5.05);
+            Assert.All(data, d => Assert.InRange(d, 4.9, 5.1));
+        }
+
+        [Fact]
+        public void ButterworthFiltersTheLastSample()
+        {
+            double[] data = Enumerable.Range(0, 1000).Select(i => i % 2 == 0 ? 4.0 : 2.0).ToArray();
+            CFilter.Butterworth(data, 10000, 60);
+            Assert.InRange(data.Last(), 2.9, 3.1);
         }
 
         [Fact]
