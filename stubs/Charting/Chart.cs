@@ -541,13 +541,20 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
     {
-      // The drawing at the chart's size, scaled to fit within the margins.
+      // The drawing at the chart's size, as a picture of twice its resolution scaled to fit within
+      // the margins: Mono scales the place of text drawn on a scaled printer page twice.
       var m = e.MarginBounds;
       int w = Math.Max(1, chart.Width), h = Math.Max(1, chart.Height);
       float k = Math.Min((float)m.Width / w, (float)m.Height / h);
-      e.Graphics.TranslateTransform(m.X, m.Y);
-      e.Graphics.ScaleTransform(k, k);
-      chart.Draw(e.Graphics, w, h);
+      using (var bmp = new Bitmap(2 * w, 2 * h))
+      {
+        using (var g = Graphics.FromImage(bmp))
+        {
+          g.ScaleTransform(2, 2);
+          chart.Draw(g, w, h);
+        }
+        e.Graphics.DrawImage(bmp, m.X, m.Y, w * k, h * k);
+      }
     }
   }
 }
