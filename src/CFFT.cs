@@ -93,7 +93,8 @@ namespace ICalc
         /// <summary>
         /// Pads to NextPow2 length. post_extra samples go in front, mirrored about the first value
         /// through 2*d-x and tapered to zero at index 0. The rest go behind, mirrored the same way
-        /// about the last value and tapered to zero. With 10 samples and NextPow2=16, 3 go in front and 3 behind.
+        /// about the last value and tapered to zero. With 10 samples and NextPow2=16, 3 go in
+        /// front and 3 behind.
         /// </summary>
         private double[] Prepare(double[] indata)
         {
