@@ -270,8 +270,8 @@ namespace ICalc
     }
     public void AxisXLog()
     {
-      // A log axis needs positive values; each series whose first X is negative is shifted right
-      // by that amount so it starts at 0, and the axis minimum becomes 1.
+      // A log axis needs positive values; each series whose first X is zero or negative is shifted
+      // right so it starts at 1, the axis minimum.
       if (!chArea.AxisX.IsLogarithmic)
       {
         // Log - must be positive, shift lines as if "t=0" at x=1
@@ -284,16 +284,16 @@ namespace ICalc
             // Only the first point is checked, so the series must be sorted by X for this to be
             // its minimum.
             double x = ser.Points[0].XValue; // First point as minimum
-            if (x < 0)
+            if (x <= 0)
             {
               foreach (var p in ser.Points)
               {
-                // This adds -x to the point's XValue; for example with first point x = -0.02, X
-                // values from -0.02..0.5 become 0..0.52.
-                p.XValue = p.XValue += -x;
+                // This adds 1 - x to the point's XValue; for example with first point x = -0.02, X
+                // values from -0.02..0.5 become 1..1.52.
+                p.XValue = p.XValue += 1 - x;
               }
             }
-            if (x < minX) minX = x;
+            if (x <= 0 && x - 1 < minX) minX = x - 1;
           }
         }
 
@@ -561,7 +561,7 @@ namespace ICalc
       try
       {
         // iarv.val holds value,time pairs; rounding half up gives the pair count, so 5 entries
-        // give 3 pairs, with the last value having no time.
+        // give 3 pairs, with the last value having no time: it steps in at the previous time.
         int last = (int)(iarv.val.Count / 2.0 + 0.5);
         var iy = new double[last + 1];
         var ix = new double[last + 1];
@@ -573,6 +573,8 @@ namespace ICalc
           // With a single value there is no time, so the step starts at the first sample time.
           if (last == 1)
             ix[i] = timedata[0]; // only +-IARV
+          else if (k + 1 == iarv.val.Count)
+            ix[i] = ix[i - 1];
           else ix[i] = iarv.val[++k];
           ++i;
           ++k;
@@ -916,9 +918,9 @@ namespace ICalc
                 if (hit.Axis.IsLogarithmic) {
                   // A label below mid offers to edit the minimum and one above offers the maximum;
                   // a label exactly at mid offers neither.
-                  mid = (Math.Log10(Math.Abs(hit.Axis.Maximum)) - Math.Log10(Math.Abs(hit.Axis.Minimum)))/2;
+                  mid = Math.Pow(10, (Math.Log10(Math.Abs(hit.Axis.Maximum)) + Math.Log10(Math.Abs(hit.Axis.Minimum)))/2);
                 } else {
-                  mid = (Math.Abs(hit.Axis.Maximum) - Math.Abs(hit.Axis.Minimum))/2;
+                  mid = (hit.Axis.Maximum + hit.Axis.Minimum)/2;
                 }
 
                 if (val < mid) {
@@ -926,9 +928,10 @@ namespace ICalc
                 } else if (val > mid) {
                   mnu.Items.Add("Edit " + hit.Axis.AxisName.ToString() + "-Axis Maximum...", null, chartElement_Click);
                 }
-                if (chArea.AxisX.IsLogarithmic) {
+                // Only the X axis can be made logarithmic.
+                if (hit.Axis.AxisName == AxisName.X && chArea.AxisX.IsLogarithmic) {
                   mnu.Items.Add("Linear " + hit.Axis.AxisName.ToString() + "-Axis", null, chartElement_Click);
-                } else {
+                } else if (hit.Axis.AxisName == AxisName.X) {
                   mnu.Items.Add("Log " + hit.Axis.AxisName.ToString() + "-Axis", null, chartElement_Click);
                 }
               }
@@ -952,10 +955,16 @@ namespace ICalc
             return;
         }
 
-        if (mnu != null) mnu.Show(chart, new Point(e.X, e.Y));
+        if (mnu != null) {
+          // Each right-click builds a new menu, so the one shown before is released here.
+          if (mouseUpMnu != null) mouseUpMnu.Dispose();
+          mouseUpMnu = mnu;
+          mnu.Show(chart, new Point(e.X, e.Y));
+        }
       }
     }
 
+    ContextMenuStrip mouseUpMnu;
     ChartElement mouseUpHitObj;
     void chartElement_Click(object sender, EventArgs e)
     {
@@ -1103,11 +1112,13 @@ namespace ICalc
         }
         case "Linear X-Axis": {
           if (chArea.AxisX.IsLogarithmic) {
-            // The maximum is saved before leaving log mode and set again after.
+            // The maximum is saved before leaving log mode and set again after; the minimum of 1
+            // that log mode set goes back to automatic.
             double min = chArea.AxisX.Maximum;
             chArea.AxisX.IsLogarithmic = false;
             chArea.AxisX.Title = chArea.AxisX.Title.Replace(" (Log scale)", "");
             chArea.AxisX.Maximum = min;
+            chArea.AxisX.Minimum = double.NaN;
           }
           break;
         }

@@ -150,11 +150,11 @@ namespace ICalc
             // adjust button width for long text
             int w1 = TextRenderer.MeasureText(btnText, newBtn.Font).Width;
             // Adds 8 pixels of padding. If the text is 90 pixels wide, the button becomes 98 wide
-            // instead of 75, and it is realigned to the right edge.
+            // instead of 75, and its left edge moves 23 pixels further left.
             if (w1 + 8 > _btnSize.Width)
             {
                 newBtn.Width = w1 + 8;
-                nLeft = ClientSize.Width - _margin - newBtn.Width;
+                nLeft -= newBtn.Width - _btnSize.Width;
             }
             newBtn.Location = new Point(nLeft, nTop);
             // Indexing the first character assumes btnText is not empty. Empty labels were already

@@ -99,9 +99,10 @@ namespace ICalc
                     _tbxT1.ForeColor = Color.Black;
                 }
             }
-            // Rewrites the box with the last valid value, so text that does not parse reverts. The
-            // handler then runs again, this time with parseable text.
-            _tbxT0.Text = _t0.ToString();
+            // Rewrites the box with the last valid value, so text that is no number, nor the start
+            // of one such as "-" or "-.", reverts. The handler then runs again, with that value.
+            else if (!double.TryParse(_tbxT0.Text + "0", out tmp))
+                _tbxT0.Text = _t0.ToString();
         }
 
         private void tbxT1_TextChanged(object sender, EventArgs e)
@@ -122,7 +123,8 @@ namespace ICalc
                     _tbxT0.ForeColor = Color.Black;
                 }
             }
-            _tbxT1.Text = _t1.ToString();
+            else if (!double.TryParse(_tbxT1.Text + "0", out tmp))
+                _tbxT1.Text = _t1.ToString();
         }
     }
 }

@@ -286,12 +286,11 @@ namespace ICalc
                         // as AC, VE or AV, and characters 2-5 give the body location. A code
                         // shorter than 14 characters throws here.
                         string IsoCode = cc.ISOcode.Substring(12, 2);
-                        // These flags are overwritten for each checked channel, so the velocity,
-                        // displacement and DRI buttons follow the last checked channel in tree
-                        // order, not any of them.
-                        bIARVisAccel = (IsoCode == "AC");
-                        bIARVisHIC = (bIARVisAccel || IsoCode == "VE" || IsoCode == "AV");
-                        bIARVisPELV = (bPELV && (cc.ISOcode.Substring(2, 4) == "PELV"));
+                        // These flags gather over the checked channels, so the velocity,
+                        // displacement and DRI buttons follow any of them.
+                        bIARVisAccel |= (IsoCode == "AC");
+                        bIARVisHIC |= (bIARVisAccel || IsoCode == "VE" || IsoCode == "AV");
+                        bIARVisPELV |= (bPELV && (cc.ISOcode.Substring(2, 4) == "PELV"));
                         if (CIARV.IsIARVtype(cc.IARV, "|R|")) nIARVvec++;
                         if ((cc.ISOcode.Substring(2, 4) == "HEAD") && (cc.ISOcode.Substring(12, 2) == "AC"))
                             nodeCFC++;
@@ -546,7 +545,7 @@ namespace ICalc
             }
             if (!bNonFile)
             {
-                MRUAdd(FPath);
+                if (rtNode != null) MRUAdd(FPath);
                 Status("");
             }
             return (rtNode);

@@ -51,7 +51,7 @@ namespace ICalc
             string Desc = "", SerNo = "", ISO = "";
             string strHIC = "";
             string strRhoCh = "";
-            string strPrevSeries = " ";
+            string strPrevSeries = null;
             string msg;
             string unit;
             string series, strGraphType;
@@ -437,8 +437,10 @@ namespace ICalc
                 else if ( Xopt.StartsWith("HIC(") || (Xopt == "|R|" && !CIARV.IsIARVtype(cCh.IARV, "|R|")))
                 {
                     // Serial numbers are collected only for HIC, because they feed the table name
-                    // built below.
-                    if (Xopt.StartsWith("HIC(")) SerNo = SerNo.UConcat(cCh.SerNo, ",");
+                    // built below; one per channel, even when a triaxial sensor repeats it. Each
+                    // triple starts its names afresh.
+                    if (i % 3 == 1) strChanName = SerNo = strRhoCh = "";
+                    if (Xopt.StartsWith("HIC(")) SerNo += (i % 3 == 1 ? "" : ",") + cCh.SerNo;
                     strChanName = strChanName.UConcat(series, ", ");
                     strRhoCh = strRhoCh.UConcat(SerToolTip(tn), "");
 
@@ -471,7 +473,7 @@ namespace ICalc
                             cg.GraphBox(strHIC, hic.maxt0, 0, hic.maxt0 + hic.maxdt, hic.max_abar, Color.Red);
 
                             // *****   build name for table
-                            if (SerNo != "")
+                            if (SerNo.Trim(',') != "")
                             {
                                 // This step expects exactly three channel names and three serial
                                 // numbers. Each name is paired with the serial number at the same
@@ -741,10 +743,13 @@ namespace ICalc
                                             cgv.GraphIARVSeries(Name_.Replace("Nij", "Nij-Me") + strNijCrit_M, DataX, iarvvar.val[4]);
                                             cgv.GraphLineSeries("Nf", strRhoCh, DataX, nij.F, bState_Char_MinMaxLabels);
                                             cgv.GraphLineSeries("Ne", strRhoCh, DataX, nij.E, title, "Time (ms)", "Moment (Nm)", bState_Char_MinMaxLabels, bState_Char_t0);
+                                            // The next group of three opens its own force tab.
+                                            cgv = null;
                                         }
                                     }
                                     // Clearing these lets the next group of three neck channels
                                     // start fresh.
+                                    strChanName = strRhoCh = "";
                                     nij = null;
                                     DataY = null;
                                     DataN = null; DataM = null;
@@ -774,8 +779,6 @@ namespace ICalc
                                     cgDwell.GraphIARVSeries(x3, iarvvar);
 
                                     s2 = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
-
-                                    cgDwell.GraphIARVSeries(x3, iarvvar);
 
                                     cgDwell.GraphLineSeries(s2 + "Dwell:" + series, SerToolTip(tn), x1, dwell, title, "Duration (ms)", "N", bState_Char_MinMaxLabels);
 
@@ -1117,7 +1120,7 @@ namespace ICalc
                             {
                                 // In add mode, a series whose name already contains the last plain
                                 // one is skipped, so one channel is not drawn twice.
-                                if (series.Contains(strPrevSeries)) continue;
+                                if (strPrevSeries != null && series.Contains(strPrevSeries)) continue;
                                 strPrevSeries = series;
                                 series = cg.UniqueSeries(series);
                             }

@@ -164,6 +164,46 @@ namespace ICalc.Tests
             }
         }
 
+        private static void AxisMenu(Chart chart, string item)
+        {
+            TestApp.Call(chart.Tag, "chartElement_Click", new ToolStripMenuItem(item), EventArgs.Empty);
+            chart.SaveImage(new MemoryStream(), ChartImageFormat.Bmp);
+        }
+
+        [Fact]
+        public void LogXAxisMovesACurveFromNegativeTimeAboveZero()
+        {
+            using (var f = new Form1())
+            {
+                f.Show();
+                Chart chart = GraphChecked(f, "dts_headers.csv", 0);
+                AxisMenu(chart, "Log X-Axis");
+                Assert.All(chart.Series.SelectMany(s => s.Points), p => Assert.True(p.XValue >= chart.ChartAreas[0].AxisX.Minimum));
+            }
+        }
+
+        [Fact]
+        public void LinearXAxisAfterLogShowsTheCurveBelowOne()
+        {
+            try
+            {
+                using (var f = new Form1())
+                {
+                    f.Show();
+                    CTimeRange.UserTimeRange(0.1, 0.7);
+                    Chart chart = GraphChecked(f, "dts_headers.csv", 0);
+                    AxisMenu(chart, "Log X-Axis");
+                    AxisMenu(chart, "Linear X-Axis");
+                    Assert.InRange(chart.ChartAreas[0].AxisX.Minimum, double.MinValue, 0.1);
+                }
+            }
+            finally
+            {
+                CTimeRange.UserModOff();
+                CTimeRange.Clear();
+            }
+        }
+
         [Fact]
         public void ClickWithNoGraphTabDoesNothing()
         {
