@@ -70,9 +70,9 @@ namespace ICalc
         {
             if (indata == null)
                 return null;
-            double[] arr1 = indata;
-            // Zero-pads to the next power of two. Array.Resize gives a new array, so the caller's
-            // data is left unchanged.
+            // Works on a copy zero-padded to the next power of two, so the caller's data is left
+            // unchanged even when its length is already a power of two.
+            double[] arr1 = (double[])indata.Clone();
             Array.Resize<double>(ref arr1, NextPow2(arr1.Length));
             double[] arr2 = new double[arr1.Length];
             new CFFT_MSDN().FFT(1, arr1, arr2);

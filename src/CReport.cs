@@ -153,9 +153,9 @@ namespace ICalc
 		                    string dst = new CIARVbtn().ReadDistrStatement(lastBstr);
 		                    var chr = ' ';
 		                    // The character after "DISTRIBUTION " ranks statements, and the
-		                    // highest one is kept.
+		                    // highest one is kept. A statement without one is not kept.
 		                    if (dst != null && dst.ToUpper().StartsWith("DISTRIBUTION"))
-		                        chr = dst.Substring(13, 1)[0];
+		                        chr = dst.PadRight(14)[13];
 		                    if (chr <= subStrVal) continue;
 		                    subStrVal = chr;
 		                    ddist = dst;

@@ -95,6 +95,7 @@ namespace ICalc
                     node.Checked = true;
                     if (!f1.Graph())
                     {
+                        RestoreIARVs();
                         Exit();
                         return;
                     }
@@ -104,9 +105,17 @@ namespace ICalc
                     if (CFileData.IsAccCh(ch.ISOcode))
                     {
                         if (getV && !f1.Graph("v"))
+                        {
+                            RestoreIARVs();
+                            Exit();
                             return;
+                        }
                         if (getD && !f1.Graph("d"))
+                        {
+                            RestoreIARVs();
+                            Exit();
                             return;
+                        }
                     }
 
                     // Unchecked again so the next Graph call sees only the next channel.
@@ -159,7 +168,10 @@ namespace ICalc
                         {
                             foreach (var n in remNodes) n.Checked = true;
                             if (!f1.Graph())
+                            {
+                                Exit();
                                 return;
+                            }
                             foreach (var n in remNodes) n.Checked = false;
                             remNodes.Clear();
                         }
@@ -171,7 +183,10 @@ namespace ICalc
                         {
                             foreach (var n in HICnodes) n.Checked = true;
                             if (!f1.Graph("HIC"))
+                            {
+                                Exit();
                                 return;
+                            }
                             foreach (var n in HICnodes) n.Checked = false;
                             HICnodes.Clear();
                         }
@@ -184,7 +199,10 @@ namespace ICalc
                         {
                             node.Checked = true;
                             if (!f1.Graph())
+                            {
+                                Exit();
                                 return;
+                            }
                             node.Checked = false;
                         }
 
@@ -193,7 +211,10 @@ namespace ICalc
                         {
                             foreach (var n in niNodes) n.Checked = true;
                             if (!f1.Graph("Nij"))
+                            {
+                                Exit();
                                 return;
+                            }
                             foreach (var n in niNodes) n.Checked = false;
                             niNodes.Clear();
                         }
@@ -205,7 +226,10 @@ namespace ICalc
                         {
                             foreach (var n in clipNodes) n.Checked = true;
                             if (!f1.Graph())
+                            {
+                                Exit();
                                 return;
+                            }
                             foreach (var n in clipNodes) n.Checked = false;
                             clipNodes.Clear();
                         }
@@ -217,7 +241,10 @@ namespace ICalc
                         {
                             foreach (var n in rbcNodes) n.Checked = true;
                             if (!f1.Graph())
+                            {
+                                Exit();
                                 return;
+                            }
                             foreach (var n in rbcNodes) n.Checked = false;
                             rbcNodes.Clear();
                         }
@@ -229,7 +256,10 @@ namespace ICalc
                         {
                             foreach (var n in rtcNodes) n.Checked = true;
                             if (!f1.Graph())
+                            {
+                                Exit();
                                 return;
+                            }
                             foreach (var n in rtcNodes) n.Checked = false;
                             rtcNodes.Clear();
                         }
@@ -241,7 +271,10 @@ namespace ICalc
                         {
                             foreach (var n in bcorNodes) n.Checked = true;
                             if (!f1.Graph())
+                            {
+                                Exit();
                                 return;
+                            }
                             foreach (var n in bcorNodes) n.Checked = false;
                             bcorNodes.Clear();
                         }
@@ -253,7 +286,10 @@ namespace ICalc
                         {
                             foreach (var n in mcbcorNodes) n.Checked = true;
                             if (!f1.Graph())
+                            {
+                                Exit();
                                 return;
+                            }
                             foreach (var n in mcbcorNodes) n.Checked = false;
                             mcbcorNodes.Clear();
                         }
@@ -263,7 +299,10 @@ namespace ICalc
                         // Any other IARV type is graphed on its own.
                         node.Checked = true;
                         if (!f1.Graph())
+                        {
+                            Exit();
                             return;
+                        }
                         node.Checked = false;
                     }
                 }
@@ -469,7 +508,6 @@ namespace ICalc
                         endj = k;
                         leaveLoop = true;
                         match1 = match2;
-                        j++;
                     }
                 }
 
@@ -483,13 +521,22 @@ namespace ICalc
                     }
 
                     if (!f1.Graph())
-                        return;
+                    {
+                        wasCanceled = true;
+                        break;
+                    }
                     if (CFileData.IsAccCh(data1.ISOcode))
                     {
                         if (getV && !f1.Graph("v"))
-                            return;
+                        {
+                            wasCanceled = true;
+                            break;
+                        }
                         if (getD && !f1.Graph("d"))
-                            return;
+                        {
+                            wasCanceled = true;
+                            break;
+                        }
                     }
 
                     matchlist.Add(match1);

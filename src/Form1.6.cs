@@ -621,9 +621,10 @@ namespace ICalc
 				}
 
 				// Always filters freshly loaded data from the node, so repeated filtering starts
-				// from the source and not from the previous result.
+				// from the source and not from the previous result. A copy is filtered, so a failed
+				// run leaves the channel's data as it was.
 				chdata.Data = CFileData.ChData(n);
-				if ((outdata = Filter(chdata.Data, cfc, n)) == null) {
+				if ((outdata = Filter((double[])chdata.Data?.Clone(), cfc, n)) == null) {
 					Status("Filter error", Color.Red);
 					// After the last channel there is nothing to continue to, so only "OK" is
 					// offered.
@@ -652,7 +653,7 @@ namespace ICalc
 		/// <summary>
 		/// Core filter pipeline: undo any prior filter, filter at the requested CFC, then auto-zero
 		/// if enabled. stat_info always receives two strings (filter text, zero text), and either
-		/// is empty when that step did not run or failed.
+		/// is empty when that step did not run or failed. Returns null when filtering fails.
 		/// </summary>
 		private double[] Filter(ref string[] stat_info, double[] indata, int cfc, TreeNode node, bool bModNode = true, bool quiet = false, int startindex = 0)
 		{
@@ -684,6 +685,7 @@ namespace ICalc
 			// the whole filter run blew up.
 			if (outdata == null || double.IsNaN(outdata[0]) || double.IsInfinity(outdata[0])) {
 				Status("Error - unable to filter data");
+				outdata = null;
 				// Only a channel with no CFC so far is flagged as failed. The "?" suffix, an ISO
 				// position 15 of "0" and an orange label mark it in the tree.
 				if (chdata.CFC == 0) {
@@ -967,9 +969,9 @@ namespace ICalc
 					}
 				}
 				outdata = CFileData.ChData(n);
-				// An FFT failure stops the whole loop and leaves the progress dialog open.
+				// An FFT failure stops the whole loop; the progress dialog is closed below.
 				if ((outdata = new CFFT().FFTmag(outdata)) == null) {
-					return;
+					break;
 				}
 				chdata = (CFileData.CChData)n.Tag;
 				name = treeViewUNodeName("Data_FFT");

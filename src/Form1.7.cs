@@ -18,7 +18,7 @@ namespace ICalc
         {
             // The menu item's text selects the mode, so renaming either menu entry silently
             // changes what this handler computes.
-            bool bGsMPS2 = sender.ToString().Contains("Velocity");
+            bool bVelocity = sender.ToString().Contains("Velocity");
             bool bIntegral = sender.ToString().Contains("Integral");
 
             List<TreeNode> Nodes = GetChkNodes();
@@ -34,6 +34,7 @@ namespace ICalc
                     if ((progress.Result((double)(a += 1) / Nodes.Count, "")) == "Cancel") { return; }
                 }
                 Status("");
+                bool bGsMPS2 = bVelocity;
                 CFileData.CChData ch = (CFileData.CChData)nd.Tag;
                 double[] data = CFileData.ChData(nd);
                 string unit = "", descr = ""; string typ = "";

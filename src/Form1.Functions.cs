@@ -266,7 +266,8 @@ namespace ICalc
 			double sum_vels = 0.0;
 			int npulses = 0;
 			int first_pt = 0;
-			for (int k = 0; k <= pulse_loc; k++)
+			// k is not stepped here: the rise that ends one gap starts the next.
+			for (int k = 0; k <= pulse_loc; )
 			{
 				// 1st set of nsamples
 				for (first_pt = 0; k <= pulse_loc; k++)
@@ -639,7 +640,7 @@ namespace ICalc
 			// beginning of the velocity change was occurring
 			double valmax = indata[imax];
 			// The walk continues until the values turn back, and the last point before the turn is
-			// the peak.
+			// the peak; without a turn it is the end of the window.
 			for (int i = imax; (forward ? i < i1 : i > i1); i += dir)
 			{
 				var val = indata[i + dir];
@@ -649,6 +650,7 @@ namespace ICalc
 					break;
 				}
 				valmax = val;
+				imax = i + dir;
 
 			}
 			return imax;

@@ -62,11 +62,11 @@ namespace ICalc
             filtdata[0] = filtdata[1] = indata[0];
             // Forward pass. The b1..b3 terms act on the input and the b5 and b6 terms feed back
             // the previous outputs.
-            for (long i = 2; i < narrayLen + 2; i++)
+            for (long i = 2; i < narrayLen + 3; i++)
             {
                 filtdata[i] = bcoeff1 * inDatTem[i] + bcoeff2 * inDatTem[i - 1] + bcoeff3 * inDatTem[i - 2] + bcoeff5 * filtdata[i - 1] + bcoeff6 * filtdata[i - 2];
             }
-            filtdata[narrayLen + 3] = filtdata[narrayLen + 2] = filtdata[narrayLen + 1];
+            filtdata[narrayLen + 3] = filtdata[narrayLen + 2];
             double[] filtdata1 = new double[narrayLen + 2];
             filtdata1[narrayLen] = filtdata[narrayLen + 2];
             filtdata1[narrayLen + 1] = filtdata[narrayLen + 3];

@@ -131,7 +131,7 @@ namespace ICalc
                 var result = dGV.Rows[i].Cells[count].Value.ToString();
                 if (result == "Fail") { exceeded++; continue; }
 
-                if (int.TryParse(result.Replace("%", ""), out int pIA) && pIA >= 75)
+                if (int.TryParse(result.Replace("%", ""), System.Globalization.NumberStyles.Integer | System.Globalization.NumberStyles.AllowThousands, null, out int pIA) && pIA >= 75)
                     exceeded++;
             }
 

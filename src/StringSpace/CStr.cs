@@ -7,9 +7,9 @@ namespace StringSpace
     {
         public static string SubstringAt(this string str, string beginswith, string endswith, bool bReturnNull = false)
         {
-            // A missing start marker makes the search begin at the start of the text.
+            // A missing start marker makes the result begin at the start of the text.
             int i1 = str.IndexOf(beginswith);
-            if (i1 < 0) i1 = 0;
+            if (i1 < 0) i1 = -beginswith.Length;
             int i2 = str.IndexOf(endswith, i1+beginswith.Length);
             if (i2 < 0)
             {
@@ -18,7 +18,7 @@ namespace StringSpace
             }
             i1 += beginswith.Length;
             // The result excludes both markers, e.g. "a[bc]d" with "[" and "]" gives "bc".
-            return str.Substring(i1, i2-endswith.Length-i1+1);
+            return str.Substring(i1, i2-i1);
         }
 
         public static string SubstringAt(this string str, string endswith, bool bReturnNull = false)
@@ -89,6 +89,7 @@ namespace StringSpace
             {
                 i2 =  str.Length-1;
             }
+            else i2 += endswith.Length-1;
 
             // Every occurrence of the span, markers included, is replaced, not just the first.
             return str.Replace(str.Substring(i1, i2-i1+1), replacewith);
