@@ -665,7 +665,7 @@ namespace ICalc
                                     string[] msg4 = new string[] { "", "" };
                                     if (mnuSettings_AutoFilter.Checked && cCh.CFC != nCFC)
                                     {
-                                        double[] d1 = Filter(ref msg4, data, nCFC, tn, false, _bRunScript, T0ind);
+                                        double[] d1 = Filter(ref msg4, (double[])data.Clone(), nCFC, tn, false, _bRunScript, T0ind);
                                         if (d1 == null)
                                         {
                                             Status("Error - re-filtering " + tn.Text + " for Nij, proceeding with current filter");
