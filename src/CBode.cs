@@ -50,7 +50,7 @@ namespace ICalc
         }
 
         /// <summary>
-        /// Calculate filter frequency response upto SampleRate/2, CFC and Filter parameters given by user
+        /// Calculate filter frequency response at nFFT bins from 0 to just below SampleRate, CFC and Filter parameters given by user
         /// </summary>
         /// <param name="fname"></param>
         /// <returns></returns>
@@ -101,11 +101,10 @@ namespace ICalc
                 mag[i] = 20 * Math.Log10(1 / Math.Sqrt(1 + arg3));
             }
 
-            // These are passed to InitFData as the frequency step and Nyquist value, independent
-            // of delta_f above.
-            double deltaF = 1;
-            double Fnyq = _SampleRate;
-            new CFileData().InitFData(fname, "00BODE000000FR00", "BodeData CFC " + _CFC.ToString(), _CFC, "dB", "", _SampleRate.ToString(), deltaF, Fnyq, mag, false);
+            // The first and last bin frequencies, passed to InitFData as the axis ends t0 and t1.
+            double f0 = 0;
+            double f1 = (nFFT - 1) * delta_f;
+            new CFileData().InitFData(fname, "00BODE000000FR00", "BodeData CFC " + _CFC.ToString(), _CFC, "dB", "", _SampleRate.ToString(), f0, f1, mag, false);
             return mag;
         }
     }

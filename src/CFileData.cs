@@ -763,7 +763,9 @@ namespace ICalc
 							case "ms":
 							case "s":
 							case "Units":
-								if (!words[0].Contains("ms"))
+								// Only a time unit of seconds scales the axis; a "Units" label
+								// leaves it to the time row.
+								if (words[0] == "s")
 									changeScale = true;
 								p.slistUnit = new string[numCh];
 								Array.Copy(words, 1, p.slistUnit, 0, numCh);
@@ -1300,8 +1302,11 @@ namespace ICalc
 							// per-channel array in step, keeping them all numCh long.
 							default:
 								numCh++;
-								Array.Resize(ref p.slistSRate, numCh);
-								p.slistSRate[numCh-1] = words[israte].Trim();
+								if (israte != 0)
+								{
+									Array.Resize(ref p.slistSRate, numCh);
+									p.slistSRate[numCh-1] = words[israte].Trim();
+								}
 								if (iiso != 0)
 								{
 									Array.Resize(ref p.slistISO,   numCh);
@@ -1353,11 +1358,11 @@ namespace ICalc
 					while (!streamReader.EndOfStream)
 					{
 						words = streamReader.ReadLine().Split(new [] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-						// t1 is set before the parse, so on exit it holds the last time that
-						// parsed, even when the loop stops on a non-numeric line.
-						t1 = value;
+						// t1 holds the last time that parsed, whether the loop stops on a
+						// non-numeric line or at the end of the file.
 						if (!double.TryParse(words[0], out value))
 							break;
+						t1 = value;
 						if (double.IsNaN(t0))
 							t0 = value*1000;
 
@@ -1383,9 +1388,9 @@ namespace ICalc
 				// Determine sample rate if it doesn't exist
 				if (p.slistSRate == null)
 				{
-					// Only reached when line 1 has no rate label. The formula gives the reciprocal
-					// of the whole span, not of one sample step.
-					string rate = Convert.ToInt32(1000 / (t1 - t0)).ToString();
+					// Only reached when line 1 has no rate label: the reciprocal of one sample step
+					// in ms.
+					string rate = Convert.ToInt32(1000 * (lineNum - 1) / (t1 - t0)).ToString();
 					p.slistSRate = new string[numCh];
 					for(int i = 0; i < numCh; i++)
 						p.slistSRate[i] = rate;
@@ -1899,10 +1904,12 @@ namespace ICalc
 			// Find time lengths for all channels
 			foreach(TreeNode node in chkNodes)
 			{
-				// Cancelling returns false without closing the progress dialog or restoring the
-				// cursor.
 				if(progress.Result((double)(++progcount) / (double)chkNodes.Count, "") == "Cancel")
+				{
+					Cursor.Current = Cursors.Default;
+					progress.Close();
 					return false;
+				}
 
 				CFileData	inFile  = (CFileData)node.Parent.Tag;
 				CFileData.CChData inChData = (CFileData.CChData)node.Tag;
@@ -1910,7 +1917,11 @@ namespace ICalc
 
 				// A channel that cannot be read aborts the whole export.
 				if (inChData.Data == null)
+				{
+					Cursor.Current = Cursors.Default;
+					progress.Close();
 					return false;
+				}
 
 				if (numMaxLines < inChData.DataLen)
 					numMaxLines = inChData.DataLen;
@@ -1938,7 +1949,11 @@ namespace ICalc
 					for (int line = -1; line < numMaxLines; line++)
 					{
 						if((progress.Result((double)line / (double)numMaxLines, "") == "Cancel"))
+						{
+							Cursor.Current = Cursors.Default;
+							progress.Close();
 							return false;
+						}
 
 						int ii = 0;
 						double[] time_Ch = time_Chs[0];
@@ -1958,7 +1973,7 @@ namespace ICalc
 								if (!EqualTime(inChData.Data.Length,inChData.t0,inChData.t1,
 											time_Ch.Length,time_Ch[0],time_Ch[time_Ch.Length-1]))
 								{
-									time_Ch = time_Chs[++ii];
+									time_Ch = time_Chs[ii = 0];
 									while (!EqualTime(inChData.Data.Length,inChData.t0,inChData.t1,
 											time_Ch.Length,time_Ch[0],time_Ch[time_Ch.Length-1]))
 									{
@@ -1980,6 +1995,8 @@ namespace ICalc
 			catch (Exception e)
 			{
 				MessageBox.Show("Error - writing to file: " + e.Message, "SaveChannelsCSV_Gen()", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				Cursor.Current = Cursors.Default;
+				progress.Close();
 				return false;
 			}
 			Cursor.Current = Cursors.Default;
@@ -2281,12 +2298,20 @@ namespace ICalc
 					foreach (TreeNode node in chkNodes)
 					{
 						if((progress.Result((double)(++count) / (double)chkNodes.Count, "") == "Cancel"))
+						{
+							Cursor.Current = Cursors.Default;
+							progress.Close();
 							return false;
+						}
 						
 						CFileData.CChData	inChData = (CFileData.CChData)node.Tag;
 						inChData.Data = ChData(node);
 						if (inChData.Data == null)
+						{
+							Cursor.Current = Cursors.Default;
+							progress.Close();
 							return false;
+						}
 						// 20*log10 gives dB. Example: a peak of 10 gives 20 dB.
 						double d    = 20 * Math.Log10(inChData.Data.Max());
 						// A negative maximum gives NaN, which is written as -100. A zero maximum
@@ -2371,7 +2396,7 @@ namespace ICalc
 						case "NECK":	str1="NECK"; break;
 						case "CESP":			
 						case "CERVICAL":str1="CESP"; break;
-						case "SHOULDER":str1="SHOULDER"; break;
+						case "SHOULDER":str1="SHLD"; break;
 						case "THORAX":
 						case "CHEST":
 						case "CHST":	str1="CHST"; break;
@@ -2838,7 +2863,9 @@ namespace ICalc
 		//====================================
 		static bool EqualTime(long len1,double t1_0, double t1_1, long len2,double t2_0, double t2_1)
 		{
-			return (len1 == len2) || (t1_0 == t2_0) || (t1_1 == t2_1);
+			const double dblTimeTol = 0.0005;
+
+			return (len1 == len2) && Math.Abs(t1_0 - t2_0) <= dblTimeTol && Math.Abs(t1_1 - t2_1) <= dblTimeTol;
 		}
 
 		//-----------------------------------

@@ -31,10 +31,11 @@ namespace ICalc
         /// </summary>
         public bool ReadH5(string Fpath)
         {
+            H5FileId FileId = null;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                H5FileId FileId = H5F.open(Fpath, H5F.OpenMode.ACC_RDONLY);
+                FileId = H5F.open(Fpath, H5F.OpenMode.ACC_RDONLY);
                 //Get Channel Infomation
                 string pathname = @"/Datasets";
                 var groupId = H5G.open(FileId, pathname);
@@ -95,6 +96,7 @@ namespace ICalc
                     InitPs.slistSF[i] = H5GetAttr(groupId, pathname1, "Scale Factor");
                     InitPs.dlistT0[i] = Convert.ToDouble(H5GetAttr(childgroupId, pathname1, "Begin Time"));
                     InitPs.dlistT1[i] = Convert.ToDouble(H5GetAttr(childgroupId, pathname1, "End Time"));
+                    H5G.close(childgroupId);
                 }
                 // Test-level fields (comments, round, reference time) are taken from the first
                 // channel group only; with an empty /Datasets group this lookup throws and the
@@ -110,13 +112,18 @@ namespace ICalc
                 t.TestID = H5GetAttr(childgroupId, pathname1, "Round");
                 t.TestTime = H5GetAttr(childgroupId, pathname1, "Reference Time");
                 t.nChs = (int)datacnt;
+                H5G.close(childgroupId);
+                H5G.close(groupId);
                 H5F.close(FileId);
+                FileId = null;
 
                 t.InitChannels(InitPs);
                 CFileData.FData.Add(t);
             }
             catch (Exception Msg)
             {
+                // Closing the file also closes any group left open in it.
+                if (FileId != null) { H5F.close(FileId); }
                 MessageBox.Show("Error - reading file: " + Msg.Message, "ReadH5()", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -132,11 +139,12 @@ namespace ICalc
         public double[] ReadH5DataCh(string Fpath, int channel, long startindex, long datalen)
         {
             double[] data = null;
+            H5FileId FileId = null;
 
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                H5FileId FileId = H5F.open(Fpath, H5F.OpenMode.ACC_RDONLY);
+                FileId = H5F.open(Fpath, H5F.OpenMode.ACC_RDONLY);
                 //Get Channel Infomation
                 string pathname = @"/Datasets";
                 var groupId = H5G.open(FileId, pathname);
@@ -150,6 +158,7 @@ namespace ICalc
                 H5DataSetId dataId = H5D.open(childgroupId, childgroupname);
                 H5DataSpaceId spaceId = H5D.getSpace(dataId);
                 long datacnt = H5S.getSimpleExtentNPoints(spaceId);
+                H5S.close(spaceId);
                 int[] rawdata = new int[datacnt];
                 H5D.read<int>(dataId, new H5DataTypeId(H5T.H5Type.NATIVE_INT), new H5Array<int>(rawdata));
 
@@ -170,6 +179,8 @@ namespace ICalc
             }
             catch (Exception Msg)
             {
+                // Closing the file also closes the group and dataset left open in it.
+                if (FileId != null) { H5F.close(FileId); }
                 MessageBox.Show("Error - reading file: " + Msg.Message
                                 +"\nChannel = " + channel, "ReadH5DataCh()", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
@@ -223,11 +234,12 @@ namespace ICalc
             // The progress dialog fraction is lc/Count, so it reaches 1.0 on the last checked
             // node.
             var progress = new CMsgDlg().ShowProgress(f, "Saving H5 to " + fname + "...", "H5 Export", "Cancel");
+            H5FileId fileId = null;
 
             try
             {
                 // ACC_TRUNC overwrites any existing file of the same name.
-                H5FileId fileId = H5F.create(fname, H5F.CreateMode.ACC_TRUNC);
+                fileId = H5F.create(fname, H5F.CreateMode.ACC_TRUNC);
                 H5GroupId groupId = H5G.create(fileId, "/Datasets");
                 int lc = 1;
                 CFileData td;
@@ -237,7 +249,10 @@ namespace ICalc
                 {
                     if (progress.Result((double)lc++ / chkNodes.Count, "") == "Cancel")
                     {
+                        H5G.close(groupId);
                         H5F.close(fileId);
+                        Cursor.Current = Cursors.Default;
+                        progress.Close();
                         f.Status("Cancelled");
                         return false;
                     }
@@ -248,12 +263,19 @@ namespace ICalc
                     if (calfg = (d.Data == null))
                     {
                         if ((d.Data = CFileData.ChData(n)) == null)
-                        { return false; }
+                        {
+                            H5G.close(groupId);
+                            H5F.close(fileId);
+                            Cursor.Current = Cursors.Default;
+                            progress.Close();
+                            return false;
+                        }
                     }
 
                     //convert double Data to short (strain)
                     short[] cdata = new short[d.DataLen];
-                    double sf = Convert.ToDouble(d.ScaleFactor);
+                    // A channel without a scale factor is stored with 1.
+                    double.TryParse(d.ScaleFactor, out double sf);
                     if (sf == 0) { sf = 1; }
                     for (int i = 0; i < d.DataLen; i++)
                     {
@@ -271,14 +293,15 @@ namespace ICalc
                     var datasetId = H5D.create(subgroupId, ": Strain_RawYData", H5T.H5Type.NATIVE_SHORT, dataspaceId);   // Create Dataset
                     H5D.write<short>(datasetId, new H5DataTypeId(H5T.H5Type.NATIVE_SHORT), new H5Array<short>(cdata));
                     H5D.close(datasetId);
+                    H5S.close(dataspaceId);
 
                     H5WriteAttr(subgroupId, "Comments", td.TestDesc);
                     H5WriteAttr(subgroupId, "Round", td.TestID);
                     H5WriteAttr(subgroupId, "Description", d.ch.ToString("000"));
                     // Writes the "u" sortable format with the trailing Z replaced by a fractional
-                    // part, e.g. "2001-02-03 04:05:06.00000000". TestTime must parse as a date, or
-                    // the export fails.
-                    H5WriteAttr(subgroupId, "Reference Time", DateTime.Parse(td.TestTime).ToString("u").Replace("Z", ".00000000"));
+                    // part, e.g. "2001-02-03 04:05:06.00000000"; a TestTime that is no date
+                    // writes an empty time.
+                    H5WriteAttr(subgroupId, "Reference Time", DateTime.TryParse(td.TestTime, out DateTime refTime) ? refTime.ToString("u").Replace("Z", ".00000000") : "");
                     if (d.SerNo != null) { H5WriteAttr(subgroupId, "TI:Serial Number", d.SerNo); }
                     H5WriteAttr(subgroupId, "Data Count", d.DataLen.ToString());    // data Count
                     H5WriteAttr(subgroupId, "Reference Index", "2500");
@@ -286,7 +309,7 @@ namespace ICalc
                     H5WriteAttr(subgroupId, "Y Description", d.Unit);
                     H5WriteAttr(subgroupId, "X Engineering Units", "ms");
                     H5WriteAttr(subgroupId, "Y Engineering Units", d.Unit);
-                    H5WriteAttr(subgroupId, "Scale Factor", d.ScaleFactor);
+                    H5WriteAttr(subgroupId, "Scale Factor", sf.ToString());
                     H5WriteAttr(subgroupId, "Scale Offset", "0");
                     H5WriteAttr(subgroupId, "Begin Time", d.t0.ToString());
                     H5WriteAttr(subgroupId, "End Time", d.t1.ToString());
@@ -364,11 +387,14 @@ namespace ICalc
 
                     H5G.close(subgroupId);
                 }
+                H5G.close(groupId);
                 H5F.flush(fileId, H5F.Scope.LOCAL);
                 H5F.close(fileId);
             }
             catch (Exception Msg)
             {
+                // Closing the file also closes the groups and dataset left open in it.
+                if (fileId != null) { H5F.close(fileId); }
                 progress.Close();
                 MessageBox.Show("Error - " + Msg.Message,
                             "SaveChannelsH5()", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -382,19 +408,22 @@ namespace ICalc
         }
 
         /// <summary>
-        /// Writes a scalar fixed-length ASCII string attribute. Empty text becomes one space
-        /// because a zero-size string type cannot be created. The type size is text.Length, which
-        /// equals the byte count only for ASCII.
+        /// Writes a scalar fixed-length ASCII string attribute. Empty or missing text becomes one
+        /// space because a zero-size string type cannot be created. The type size is text.Length,
+        /// which equals the byte count only for ASCII.
         /// </summary>
         private void H5WriteAttr(H5GroupId group, string name, string text)
         {
             //  Create the attribute
-            if (text == "") { text = " "; }
+            if (string.IsNullOrEmpty(text)) { text = " "; }
             byte[] nameBytes = Encoding.ASCII.GetBytes(text);
             H5DataTypeId attr_type = H5T.create(H5T.CreateClass.STRING, text.Length);
-            H5AttributeId attrId = H5A.create(group, name, attr_type, H5S.create(H5S.H5SClass.SCALAR));
+            H5DataSpaceId spaceId = H5S.create(H5S.H5SClass.SCALAR);
+            H5AttributeId attrId = H5A.create(group, name, attr_type, spaceId);
             H5A.write(attrId, attr_type, new H5Array<byte>(nameBytes));
             H5A.close(attrId);  //  Terminate access to the attribute
+            H5S.close(spaceId);
+            H5T.close(attr_type);
         }
     }
 

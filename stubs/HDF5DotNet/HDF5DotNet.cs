@@ -121,6 +121,7 @@ namespace HDF5DotNet
         public static H5DataSpaceId create(H5SClass type) => new H5DataSpaceId(N.Ck(N.H5Screate(type), "H5Screate"));
         public static H5DataSpaceId create_simple(int rank, long[] dims) => new H5DataSpaceId(N.Ck(N.H5Screate_simple(rank, dims, null), "H5Screate_simple"));
         public static long getSimpleExtentNPoints(H5DataSpaceId s) => N.Ck(N.H5Sget_simple_extent_npoints(s.Id), "H5Sget_simple_extent_npoints");
+        public static void close(H5DataSpaceId s) => N.Ck(N.H5Sclose(s.Id), "H5Sclose");
     }
 
     public static class H5T
@@ -204,6 +205,7 @@ namespace HDF5DotNet
         [DllImport(Lib)] internal static extern long H5Screate(H5S.H5SClass type);
         [DllImport(Lib)] internal static extern long H5Screate_simple(int rank, long[] dims, long[] maxdims);
         [DllImport(Lib)] internal static extern long H5Sget_simple_extent_npoints(long space);
+        [DllImport(Lib)] internal static extern int H5Sclose(long space);
         [DllImport(Lib)] internal static extern long H5Tcreate(H5T.CreateClass type, long size);
         [DllImport(Lib)] internal static extern long H5Tget_size(long type);
         [DllImport(Lib)] internal static extern int H5Tclose(long type);

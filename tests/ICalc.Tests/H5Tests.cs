@@ -62,5 +62,22 @@ namespace ICalc.Tests
             }
             File.Delete(h5);
         }
+
+        [Fact]
+        public void ChannelsWithoutTestDescriptionOrDateSaveAsH5()
+        {
+            string h5 = Path.Combine(Path.GetTempPath(), "icalc_h5_nodesc.h5");
+            using (var f = new Form1())
+            {
+                foreach (string name in new[] { "dts_nodesc.csv", "exp_early.csv" })
+                {
+                    var file = (TreeNode)TestApp.Call(f, "treeViewAdd", TestApp.Data(name), false);
+                    foreach (TreeNode other in TestApp.Field<TreeView>(f, "treeView").Nodes)
+                        foreach (TreeNode n in other.Nodes) n.Checked = other == file;
+                    Assert.True(new CH5().SaveChannelsH5(h5, f.GetChkNodes()));
+                }
+            }
+            File.Delete(h5);
+        }
     }
 }
