@@ -31,6 +31,23 @@ namespace ICalc.Tests
         {
             return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
         }
+
+        // Runs act on the modal dialog once its loop has shown it; the test disposes the timer
+        public static Timer OnDialog<T>(Action<T> act) where T : Form
+        {
+            var t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                var dlg = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Modal);
+                if (dlg != null)
+                {
+                    t.Stop();
+                    act(dlg);
+                }
+            };
+            t.Start();
+            return t;
+        }
     }
 
     /// <summary>

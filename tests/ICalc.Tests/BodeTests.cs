@@ -12,18 +12,8 @@ namespace ICalc.Tests
         public void BodeDataAxisRunsFromZeroByTheBinSpacing()
         {
             using (Form1 f = new Form1())
-            using (Timer t = new Timer { Interval = 100 })
+            using (TestApp.OnDialog<CMsgDlg>(d => d.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick()))
             {
-                t.Tick += (s, e) =>
-                {
-                    CMsgDlg dlg = Application.OpenForms.OfType<CMsgDlg>().FirstOrDefault(d => d.Modal);
-                    if (dlg != null)
-                    {
-                        t.Stop();
-                        dlg.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                    }
-                };
-                t.Start();
                 TestApp.Call(f, "mnuFilter_BodeData_Click", null, EventArgs.Empty);
                 CFileData.CChData ch = CFileData.FData.Last().Channel[0];
                 Assert.Equal(32768, ch.DataLen);

@@ -8,23 +8,6 @@ namespace ICalc.Tests
 {
     public class DlgISOTests
     {
-        // Runs act on the modal dialog once its loop has shown it; the test disposes the timer
-        private static Timer OnDialog<T>(Action<T> act) where T : Form
-        {
-            var t = new Timer { Interval = 100 };
-            t.Tick += (s, e) =>
-            {
-                var dlg = Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Modal);
-                if (dlg != null)
-                {
-                    t.Stop();
-                    act(dlg);
-                }
-            };
-            t.Start();
-            return t;
-        }
-
         [Fact]
         public void EditISOCodeChangesTypedPositionsInUpperCaseAndKeepsTheRest()
         {
@@ -33,7 +16,7 @@ namespace ICalc.Tests
                 var file = (TreeNode)TestApp.Call(f, "treeViewAdd", TestApp.Data("dts_headers.csv"), false);
                 file.Nodes[0].Checked = true;
                 string shown = null;
-                using (OnDialog<CDlgISO>(d =>
+                using (TestApp.OnDialog<CDlgISO>(d =>
                 {
                     TextBox tbx = d.Controls.OfType<TextBox>().Single();
                     shown = tbx.Text;
@@ -52,7 +35,7 @@ namespace ICalc.Tests
         public void OKReturnsUntouchedPatternWithItsBlanks()
         {
             using (new Form1())
-            using (OnDialog<CDlgISO>(d => ((Button)d.AcceptButton).PerformClick()))
+            using (TestApp.OnDialog<CDlgISO>(d => ((Button)d.AcceptButton).PerformClick()))
             {
                 Assert.Equal("  ??????    ??? ", new CDlgISO().ShowDialog("ISO Match Pattern", "  ??????    ??? ", "blank = match any"));
             }
@@ -62,7 +45,7 @@ namespace ICalc.Tests
         public void CancelReturnsNull()
         {
             using (new Form1())
-            using (OnDialog<CDlgISO>(d => d.CancelButton.PerformClick()))
+            using (TestApp.OnDialog<CDlgISO>(d => d.CancelButton.PerformClick()))
             {
                 Assert.Null(new CDlgISO().ShowDialog("Edit ISO Code", "11HEAD0000H3ACXA", ""));
             }
@@ -76,12 +59,12 @@ namespace ICalc.Tests
                 f.Show();
                 CMsgDlg prg = new CMsgDlg().ShowProgress(f, "Working", "Script");
                 var esc = new KeyEventArgs(Keys.Escape);
-                using (OnDialog<CMsgDlg>(d => d.Controls.OfType<Button>().Single(b => b.Text == "Continue").PerformClick()))
+                using (TestApp.OnDialog<CMsgDlg>(d => d.Controls.OfType<Button>().Single(b => b.Text == "Continue").PerformClick()))
                 {
                     TestApp.Call(prg, "KeyDownHandler", prg, esc);
                 }
                 Assert.Null(prg.Result(0));
-                using (OnDialog<CMsgDlg>(d => d.CancelButton.PerformClick()))
+                using (TestApp.OnDialog<CMsgDlg>(d => d.CancelButton.PerformClick()))
                 {
                     TestApp.Call(prg, "KeyDownHandler", prg, esc);
                 }

@@ -73,22 +73,9 @@ namespace ICalc.Tests
                 TreeNode node = OpenHead(f, "filter_1000pts.csv", 1000, i => Math.Sin(i / 10.0));
                 TestApp.Field<ToolStripMenuItem>(f, "mnuSettings_AutoFilter").Checked = false;
                 double[] before = (double[])CFileData.ChData(node).Clone();
-                var timer = new Timer { Interval = 100 };
-                timer.Tick += (s, e) =>
-                {
-                    Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(d => d.Modal);
-                    if (dlg == null) return;
-                    timer.Stop();
-                    ((Button)dlg.Controls.OfType<Button>().Single(b => b.Text == "OK")).PerformClick();
-                };
-                timer.Start();
-                try
+                using (TestApp.OnDialog<Form>(d => d.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick()))
                 {
                     TestApp.Call(f, "mnuFilter_CFC_Click", new ToolStripMenuItem("CFC 600"), EventArgs.Empty);
-                }
-                finally
-                {
-                    timer.Dispose();
                 }
                 Assert.Equal(before, ((CFileData.CChData)node.Tag).Data);
             }

@@ -16,17 +16,12 @@ namespace ICalc.Tests
         {
             Button[] buttons = null;
             using (new Form1())
-            using (var t = new Timer { Interval = 100 })
+            using (TestApp.OnDialog<CMsgDlg>(d =>
             {
-                t.Tick += (s, e) =>
-                {
-                    var dlg = Application.OpenForms.OfType<CMsgDlg>().FirstOrDefault(d => d.Modal);
-                    if (dlg == null) return;
-                    t.Stop();
-                    buttons = dlg.Controls.OfType<Button>().OrderBy(b => b.Left).ToArray();
-                    buttons.Last().PerformClick();
-                };
-                t.Start();
+                buttons = d.Controls.OfType<Button>().OrderBy(b => b.Left).ToArray();
+                buttons.Last().PerformClick();
+            }))
+            {
                 new CMsgDlg().ShowDialog("Which channels?", "Graph", "Use all checked channels", "Use the first channel only");
             }
             Assert.Equal(2, buttons.Length);
