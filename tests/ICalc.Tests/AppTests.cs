@@ -22,6 +22,20 @@ namespace ICalc.Tests
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
         }
 
+        // Opens the data file as File > Open does, with all its channels checked
+        public static TreeNode Open(Form1 f, string name)
+        {
+            TreeNode file = (TreeNode)Call(f, "treeViewAdd", Data(name), false);
+            foreach (TreeNode ch in file.Nodes) ch.Checked = true;
+            return file;
+        }
+
+        public static CFileData Read(string name)
+        {
+            Assert.True(new CFileData().ReadFile(Data(name)));
+            return CFileData.FData.Last();
+        }
+
         public static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);

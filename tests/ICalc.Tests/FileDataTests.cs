@@ -8,19 +8,13 @@ namespace ICalc.Tests
 {
     public class FileDataTests
     {
-        private static CFileData Read(string name)
-        {
-            Assert.True(new CFileData().ReadFile(TestApp.Data(name)));
-            return CFileData.FData.Last();
-        }
-
         [Fact]
         public void CsvExportWritesEachChannelWithItsOwnTimes()
         {
             using (Form1 f = new Form1())
             {
                 foreach (string name in new[] { "exp_early.csv", "exp_late.csv" })
-                    foreach (TreeNode n in ((TreeNode)TestApp.Call(f, "treeViewAdd", TestApp.Data(name), false)).Nodes) n.Checked = true;
+                    TestApp.Open(f, name);
                 string path = Path.Combine(Path.GetTempPath(), "filedata_times.csv");
                 Assert.True(new CFileData().SaveChannelsCSV(path, f.GetChkNodes()));
                 Assert.Equal(new[] { "0", "1", "1", "6" }, File.ReadAllLines(path)[1].Split(','));
@@ -31,20 +25,20 @@ namespace ICalc.Tests
         [Fact]
         public void UnfWithoutRateLabelGetsTheRateOfOneSampleStep()
         {
-            Assert.Equal(new long[] { 10000, 10000 }, Read("unf_norate.unf").Channel.Select(c => c.SampleRate));
+            Assert.Equal(new long[] { 10000, 10000 }, TestApp.Read("unf_norate.unf").Channel.Select(c => c.SampleRate));
         }
 
         [Fact]
         public void CsvUnitsRowKeepsTheTimeInMs()
         {
-            CFileData.CChData ch = Read("units_shoulder.csv").Channel[0];
+            CFileData.CChData ch = TestApp.Read("units_shoulder.csv").Channel[0];
             Assert.Equal(0.9, ch.t1, 9);
         }
 
         [Fact]
         public void ShoulderDescriptionGivesFourLetterLocationAndKeepsLevels()
         {
-            Assert.Equal("SHLDLE", Read("units_shoulder.csv").Channel[0].ISOcode.Substring(2, 6));
+            Assert.Equal("SHLDLE", TestApp.Read("units_shoulder.csv").Channel[0].ISOcode.Substring(2, 6));
         }
     }
 }

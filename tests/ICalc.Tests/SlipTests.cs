@@ -10,19 +10,6 @@ namespace ICalc.Tests
 {
     public class SlipTests
     {
-        private static TreeNode Open(Form1 f, string name)
-        {
-            TreeNode file = (TreeNode)TestApp.Call(f, "treeViewAdd", TestApp.Data(name), false);
-            foreach (TreeNode ch in file.Nodes) ch.Checked = true;
-            return file;
-        }
-
-        private static CFileData Read(string path)
-        {
-            Assert.True(new CFileData().ReadFile(path));
-            return CFileData.FData.Last();
-        }
-
         [Fact]
         public void HIC15OfConstant60gFor20msAt10kHzIs418()
         {
@@ -41,7 +28,7 @@ namespace ICalc.Tests
         {
             using (Form1 f = new Form1())
             {
-                foreach (TreeNode n in Open(f, "dts_headers.csv").Nodes) n.Checked = ((CFileData.CChData)n.Tag).Unit == "g";
+                foreach (TreeNode n in TestApp.Open(f, "dts_headers.csv").Nodes) n.Checked = ((CFileData.CChData)n.Tag).Unit == "g";
                 TestApp.Field<ToolStripMenuItem>(f, "mnuSettings_BaselineShift").Checked = true;
                 TestApp.Call(f, "tbnVelocity_Click", TestApp.Field<ToolStripSplitButton>(f, "tbnVelocity"), EventArgs.Empty);
                 Chart chart = (Chart)f.tabControl.TabPages[0].Controls[0];
@@ -54,7 +41,7 @@ namespace ICalc.Tests
         {
             using (Form1 f = new Form1())
             {
-                TreeNode node = Open(f, "dts_lbf.csv").Nodes.Cast<TreeNode>().Single(n => ((CFileData.CChData)n.Tag).Unit == "lbf");
+                TreeNode node = TestApp.Open(f, "dts_lbf.csv").Nodes.Cast<TreeNode>().Single(n => ((CFileData.CChData)n.Tag).Unit == "lbf");
                 TestApp.Call(f, "mnuFunctions_ConvertToMetric_Click", null, EventArgs.Empty);
                 CFileData.CChData ch = (CFileData.CChData)node.Tag;
                 Assert.Equal("N", ch.Unit);
@@ -65,14 +52,14 @@ namespace ICalc.Tests
         [Fact]
         public void TestDateBlocksTakeEachDescriptionFromItsColumn()
         {
-            CFileData fd = Read(TestApp.Data("testdate_descr7.csv"));
+            CFileData fd = TestApp.Read("testdate_descr7.csv");
             Assert.Equal(new[] { "Head Accel X", "Chest Accel X", "Upper Neck Force Z" }, fd.Channel.Select(c => c.Descr));
         }
 
         [Fact]
         public void MGADecimalCsvGetsCodesAndUnitsFromItsHeader()
         {
-            CFileData fd = Read(TestApp.Data("mga_decimal.csv"));
+            CFileData fd = TestApp.Read("mga_decimal.csv");
             Assert.Equal(new[] { "g", "g", "N" }, fd.Channel.Select(c => c.Unit));
             Assert.Equal(new[] { "00HEAD000000ACX0", "00CHST000000ACX0", "00NECKUP0000FOZ0" }, fd.Channel.Select(c => c.ISOcode));
         }
@@ -82,7 +69,7 @@ namespace ICalc.Tests
         {
             using (Form1 f = new Form1())
             {
-                TreeNode file = Open(f, "dts_headers.csv");
+                TreeNode file = TestApp.Open(f, "dts_headers.csv");
                 string path = Path.Combine(Path.GetTempPath(), "slip_roundtrip.csv");
                 Assert.True(new CFileData().SaveChannelsCSV(path, f.GetChkNodes()));
                 TreeNode back = (TreeNode)TestApp.Call(f, "treeViewAdd", path, false);
@@ -113,7 +100,7 @@ namespace ICalc.Tests
         {
             using (Form1 f = new Form1())
             {
-                TreeNode[] g = Open(f, "dts_headers.csv").Nodes.Cast<TreeNode>().Where(n => ((CFileData.CChData)n.Tag).Unit == "g").ToArray();
+                TreeNode[] g = TestApp.Open(f, "dts_headers.csv").Nodes.Cast<TreeNode>().Where(n => ((CFileData.CChData)n.Tag).Unit == "g").ToArray();
                 foreach (TreeNode n in g[0].Parent.Nodes) n.Checked = g.Contains(n);
                 TestApp.Call(f, "tbnVel_RelVel_Click", null, EventArgs.Empty);
                 Chart chart = (Chart)f.tabControl.TabPages[0].Controls[0];
@@ -124,7 +111,7 @@ namespace ICalc.Tests
         [Fact]
         public void TsvChannelTimesAreInMs()
         {
-            CFileData.CChData ch = Read(TestApp.Data("dts_tab.tsv")).Channel[0];
+            CFileData.CChData ch = TestApp.Read("dts_tab.tsv").Channel[0];
             Assert.Equal(-0.2, ch.t0, 9);
             Assert.Equal(0.7, ch.t1, 9);
         }
@@ -134,7 +121,7 @@ namespace ICalc.Tests
         {
             using (Form1 f = new Form1())
             {
-                Open(f, "trc.txt");
+                TestApp.Open(f, "trc.txt");
                 string path = Path.Combine(Path.GetTempPath(), "slip_trc.csv");
                 Assert.True(new CFileData().SaveChannelsCSV_DTS(path, f.GetChkNodes()));
                 string[] lines = File.ReadAllLines(path);
@@ -149,7 +136,7 @@ namespace ICalc.Tests
             using (Form1 f = new Form1())
             {
                 File.WriteAllLines(TestApp.Data("dts_short.csv"), File.ReadAllLines(TestApp.Data("dts_headers.csv")).Take(28));
-                TreeNode[] heads = { Open(f, "dts_short.csv").Nodes[0], Open(f, "dts_headers.csv").Nodes[0] };
+                TreeNode[] heads = { TestApp.Open(f, "dts_short.csv").Nodes[0], TestApp.Open(f, "dts_headers.csv").Nodes[0] };
                 foreach (TreeNode file in TestApp.Field<TreeView>(f, "treeView").Nodes)
                     foreach (TreeNode n in file.Nodes) n.Checked = heads.Contains(n);
                 TestApp.Call(f, "ctxMenuTree_ClipboardCopyData_Click", null, EventArgs.Empty);
@@ -162,8 +149,8 @@ namespace ICalc.Tests
         {
             using (Form1 f = new Form1())
             {
-                Open(f, "dts_head3.csv");
-                TreeNode file = Open(f, "report_head.csv");
+                TestApp.Open(f, "dts_head3.csv");
+                TreeNode file = TestApp.Open(f, "report_head.csv");
                 foreach (TreeNode n in TestApp.Field<TreeView>(f, "treeView").Nodes[0].Nodes) n.Checked = false;
                 TestApp.Call(f, "mnuScripts_Click", new ToolStripMenuItem("HIL Report Script"), EventArgs.Empty);
                 Assert.Single(f.tabControl.TabPages.Cast<TabPage>(), t => t.Text.StartsWith("HIC(15)"));
