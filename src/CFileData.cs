@@ -1789,14 +1789,14 @@ namespace ICalc
 					int ox = 1;
 					for (int i=1; i <= numCh; i++)
 					{
-						string ISO = lines[2].Split(new[] {'\t'})[ox].Trim();
-						string unit = lines[3].Split(new[] {'\t'})[ox].Trim();
+						string chDes = lines[2].Split(new[] {'\t'})[ox].Trim();
+						string iso = lines[3].Split(new[] {'\t'})[ox].Trim();
 						// Lines 5, 7, 8 and 11 hold "label value" pairs in each cell, and the
 						// value is the second or third word.
 						string snum = lines[5].Split(new[] {'\t'})[ox].Split()[1].Trim();
 						int? cfc = lines[7].Split(new[] {'\t'})[ox].Split()[1].Trim().ToInt();
-						string swm = lines[8].Split(new[] {'\t'})[ox].Split()[1].Trim();
-						string tDesc = lines[11].Split(new[] {'\t'})[ox].Split()[2].Replace(",", "").Trim();
+						string unit = lines[8].Split(new[] {'\t'})[ox].Split()[1].Trim();
+						string srate = lines[11].Split(new[] {'\t'})[ox].Split()[2].Replace(",", "").Trim();
 						// Data starts on the line after the first "Time(ms)" at or after line 14.
 						int lStart = 14;
 						while (!lines[lStart].Contains("Time(ms)"))
@@ -1815,8 +1815,8 @@ namespace ICalc
 						}
 						double t1 = Convert.ToDouble(data[ox-1]);
 						thisData.Channel.Add(new CChData().AddCh(
-							i, datalen, BuildISOcode(unit,ISO, swm, TestDesc), ISO,
-							cfc, swm, snum, tDesc, "", "", t0, t1, chData));
+							i, datalen, BuildISOcode(iso,chDes, unit, TestDesc), chDes,
+							cfc, unit, snum, srate, "", "", t0, t1, chData));
 						// Moves on to the next time/value pair.
 						ox += 2;
 					}
@@ -1830,7 +1830,7 @@ namespace ICalc
 					long datalen;
 					for (int i=1, ii=0; i <= numCh; i++, ii++)
 					{
-						string ISO = "Ch" + i;
+						string chDes = "Ch" + i;
 						datalen = lines.Length;
 						double[] data = new double[datalen];
 						for (int j=0; j < datalen; j++)
@@ -1846,7 +1846,7 @@ namespace ICalc
 						// to 1000 samples gives n ms, about 1000 Hz.
 						double t1 = (datalen > 1000) ? datalen/(double)10.0 : datalen;
 						thisData.Channel.Add(new CChData().AddCh(
-							i, datalen, BuildISOcode("00", ISO,"",TestDesc), ISO,
+							i, datalen, BuildISOcode("00", chDes,"",TestDesc), chDes,
 							0, "", "", "", "", "", t0, t1, data));
 					}
 				}
