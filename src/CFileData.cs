@@ -1464,7 +1464,7 @@ namespace ICalc
 								// period below infinite.
 								rate = Convert.ToDouble(words[0].Trim());
 								p.slistSRate = new string[1];
-								p.slistSRate[0] = string.Format("{0}",Convert.ToDouble(rate));
+								p.slistSRate[0] = string.Format("{0}",rate);
 								break;
 							case "No. Prezero Data Pts":
 								line = streamReader.ReadLine().Trim();
@@ -1840,11 +1840,11 @@ namespace ICalc
 							// paste.
 							data[j] = Convert.ToDouble(split[ii]);
 						}
-						double t0 = (double)0;
+						double t0 = 0;
 						// No time is available, so a span is assumed in ms. More than 1000 samples
 						// gives n/10 ms, about 10000 Hz; for example 5000 samples give 500 ms. Up
 						// to 1000 samples gives n ms, about 1000 Hz.
-						double t1 = (datalen > 1000) ? datalen/(double)10.0 : datalen;
+						double t1 = (datalen > 1000) ? datalen/10.0 : datalen;
 						thisData.Channel.Add(new CChData().AddCh(
 							i, datalen, BuildISOcode("00", chDes,"",TestDesc), chDes,
 							0, "", "", "", "", "", t0, t1, data));
