@@ -1218,7 +1218,7 @@ namespace ICalc
 				CFileData.InitParms p = new InitParms();
 
 				// Data we determine ourselves
-				string[] SRate = null;
+				string[] slistLabels = null;
 				int numCh = 0;
 				int chStart = 1;
 				// Column positions found on line 2 and reused for later channel lines. 0 means the
@@ -1240,7 +1240,7 @@ namespace ICalc
 
 						switch (lineNum)
 						{
-							case 1: SRate = words; break;
+							case 1: slistLabels = words; break;
 							case 2:
 								inFile.TestTime = words[0].Trim() + " " + words[1].Trim();
 								inFile.TestID = words[2].Trim();
@@ -1250,9 +1250,9 @@ namespace ICalc
 								numCh = 1;
 								// Labels before position 4 are the fixed date, time, ID and
 								// description fields.
-								for (int i=4; i < SRate.Count(); i++)
+								for (int i=4; i < slistLabels.Count(); i++)
 								{
-									string str = SRate[i].Trim();
+									string str = slistLabels[i].Trim();
 									switch (str)
 									{
 										case "Sample Rate (Hz)":
