@@ -1420,7 +1420,7 @@ namespace ICalc
 			long lineNum = 0;
 			string line;
 			string[] words = null;
-			double value = 0, rate = 0, t0, t1, chTime = 0;
+			double value = 0, rate = 0, t0, t1, preZeroPts = 0;
 
 			System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 			try
@@ -1470,7 +1470,7 @@ namespace ICalc
 								line = streamReader.ReadLine().Trim();
 								lineNum++;
 								words = line.Split(new [] { ',' });
-								chTime = Convert.ToDouble(words[0].Trim());
+								preZeroPts = Convert.ToDouble(words[0].Trim());
 								break;
 						}
 						if (lineNum > 24)
@@ -1501,7 +1501,7 @@ namespace ICalc
 					// with 100 pre-zero points gives a period of 0.1 ms and a start of -10 ms, so
 					// time zero falls on point 100.
 					t0 = (1 / rate) * 1000;
-					t1 = -(chTime * t0);		// Time of zero = 0
+					t1 = -(preZeroPts * t0);		// Time of zero = 0
 					p.dlistT0[0] = t1;
 					// End time equals start plus (n-1) periods. Example: 1000 points from -10 ms
 					// end at 89.9 ms.
