@@ -1595,7 +1595,7 @@ namespace ICalc
 
 					// Read the file so we know the data length
 					value = 0;
-					double value2 = 0;
+					double lastTime = 0;
 					lineNum = 1;
 					while(!streamReader.EndOfStream)
 					{
@@ -1603,12 +1603,12 @@ namespace ICalc
 						words = line.Split('\t');
 						if (!double.TryParse(words[0], out value))
 							break;
-						// value2 keeps the last time that parsed, because the failed parse on a
+						// lastTime keeps the last time that parsed, because the failed parse on a
 						// trailing non-numeric line resets value to 0.
-						value2 = value;
+						lastTime = value;
 						lineNum++;
 					}
-					double t1 = value2;
+					double t1 = lastTime;
 					p.nlistDataLength = new long[numCh];
 					for(int i = 0; i < numCh; i++)
 						p.nlistDataLength[i] = lineNum;
