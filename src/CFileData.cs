@@ -2203,13 +2203,13 @@ namespace ICalc
 								break;
 							case 23:
 								tstr = "Time";
-								int iLine1 = 0;
+								int chIdx = 0;
 								foreach (TreeNode node in chkNodes)
 								{
 									inChData = (CFileData.CChData)node.Tag;
 									// Column labels count from 0, while "Data Channel Number"
 									// above counts from 1.
-									tstr += string.Format(",Chan {0}:{1}", iLine1++, inChData.SerNo);
+									tstr += string.Format(",Chan {0}:{1}", chIdx++, inChData.SerNo);
 								}
 								outFile.WriteLine(tstr);
 								break;
