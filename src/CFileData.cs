@@ -2313,21 +2313,21 @@ namespace ICalc
 							return false;
 						}
 						// 20*log10 gives dB. Example: a peak of 10 gives 20 dB.
-						double d    = 20 * Math.Log10(inChData.Data.Max());
+						double dMax = 20 * Math.Log10(inChData.Data.Max());
 						// A negative maximum gives NaN, which is written as -100. A zero maximum
 						// gives negative infinity, which is not NaN and is written as is.
-						if (double.IsNaN(d))
-							d = -100;
+						if (double.IsNaN(dMax))
+							dMax = -100;
 						int     x1  = inChData.Data.Length/4;
-						double  d1  = inChData.Data[x1];
+						double  dNextMax  = inChData.Data[x1];
 						for (int xp = x1+1; xp < inChData.Data.Length/2; xp++)
-							if (inChData.Data[xp] > d1)
-								d1 = inChData.Data[xp];
-						d1 = 20 * Math.Log10(d1);
-						if (double.IsNaN(d1))
-							d1 = -100;
+							if (inChData.Data[xp] > dNextMax)
+								dNextMax = inChData.Data[xp];
+						dNextMax = 20 * Math.Log10(dNextMax);
+						if (double.IsNaN(dNextMax))
+							dNextMax = -100;
 						// A description that is not a whole number writes an empty frequency cell.
-						outFile.WriteLine(string.Format("{0},{1},{2}", inChData.Descr.ToInt(), d, d1));
+						outFile.WriteLine(string.Format("{0},{1},{2}", inChData.Descr.ToInt(), dMax, dNextMax));
 					}
 				}
 			}
