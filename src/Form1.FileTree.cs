@@ -21,7 +21,7 @@ namespace ICalc
 
         public Form1()
         {
-            string bmWindows7 = WindowsIdentity.GetCurrent().Name.ToString().ToUpper();
+            string strUserName = WindowsIdentity.GetCurrent().Name.ToUpper();
 
             InitializeComponent();
             _theForm = this;
@@ -52,10 +52,10 @@ namespace ICalc
 
             Text = Application.ProductName + " <" + Application.ProductVersion + ">";
 
-            Rectangle rRes1;
+            Rectangle rDesktop;
             int nX, nY, nW, nH;
             bool bFnd;
-            List<string> sIVARs;
+            List<string> slistATDs;
             string HelpFile;
             ToolTip tip;
 
@@ -68,9 +68,9 @@ namespace ICalc
                     // Starts as an inverted empty rectangle so the first Union with a screen's
                     // bounds yields that screen. The result is the bounding box of every attached
                     // monitor, which may include areas no monitor covers.
-                    rRes1 = new Rectangle(Int32.MaxValue, Int32.MaxValue, Int32.MinValue, Int32.MinValue);
+                    rDesktop = new Rectangle(Int32.MaxValue, Int32.MaxValue, Int32.MinValue, Int32.MinValue);
                     foreach (Screen s in Screen.AllScreens)
-                        rRes1 = Rectangle.Union(rRes1, s.Bounds);
+                        rDesktop = Rectangle.Union(rDesktop, s.Bounds);
 
                     nX = Properties.Settings.Default.WindowPosX;
                     nY = Properties.Settings.Default.WindowPosY;
@@ -80,14 +80,14 @@ namespace ICalc
                     // The saved size is first clipped to the combined desktop so the position
                     // clamp below always has room. For example, a saved width of 3000 on a
                     // 1920-wide desktop becomes 1920.
-                    if (nW > rRes1.Width) nW = rRes1.Width;
-                    if (nH > rRes1.Height) nH = rRes1.Height;   // app height can't be greater than screen height
+                    if (nW > rDesktop.Width) nW = rDesktop.Width;
+                    if (nH > rDesktop.Height) nH = rDesktop.Height;   // app height can't be greater than screen height
 
                     // Clamps the left edge between the desktop's left side and right side minus
                     // the width, so the whole window stays inside the desktop box. For example,
                     // Left=0, Right=1920, W=800 and a saved X of 1500 gives X=1120.
-                    nX = Math.Min(rRes1.Right - nW, Math.Max(nX, rRes1.Left));
-                    nY = Math.Min(rRes1.Bottom - nH, Math.Max(nY, rRes1.Top));
+                    nX = Math.Min(rDesktop.Right - nW, Math.Max(nX, rDesktop.Left));
+                    nY = Math.Min(rDesktop.Bottom - nH, Math.Max(nY, rDesktop.Top));
 
                     Location = new Point(nX, nY);
                     Width = nW;
@@ -151,8 +151,8 @@ namespace ICalc
                 // IARV choice is never applied without a menu.
                 CIARVbtn.Set(Properties.Settings.Default.IARV);
 
-                sIVARs = new CIARV().GetATDsFromFile(Application.StartupPath + "\\IARV.icalc");
-                foreach (string iATD in sIVARs)
+                slistATDs = new CIARV().GetATDsFromFile(Application.StartupPath + "\\IARV.icalc");
+                foreach (string iATD in slistATDs)
                 {
                     bFnd = false;
                     foreach (ToolStripDropDownItem ti in mnuEdit_SetATD.DropDownItems)
@@ -219,13 +219,12 @@ namespace ICalc
             if (Properties.Settings.Default.t0 != Int16.MaxValue)
             {
                 tbnTime_LSRange.Enabled = true;
-                ToolStripMenuItem t = tbnTime_LSRange;
-                t.Text += " (" + Properties.Settings.Default.t0 + "... " + Properties.Settings.Default.t1 + ")";
+                tbnTime_LSRange.Text += " (" + Properties.Settings.Default.t0 + "... " + Properties.Settings.Default.t1 + ")";
             }
             
             // A user name containing LAB.ADMIN always gets the reset defaults instead of the saved
             // flags, every time the form is built.
-            if (bmWindows7.Contains("LAB.ADMIN"))
+            if (strUserName.Contains("LAB.ADMIN"))
             {
                 // If loaded first time on fresh ws make sure same init is done as Reset
                 mnuSettings_Reset_Click(null, null);
