@@ -269,10 +269,10 @@ namespace ICalc
 
         public void btnState()
         {   // Enables buttons accordingly
-            int nodeCFC = 0, nIARVnij = 0, nIARVvec = 0;
+            int nHeadAccel = 0, nIARVnij = 0, nIARVvec = 0;
             int nSelN = 0;
-            bool bIARVisHIC = false, bIARVisAccel = false, bIARVisPELV = false;
-            bool bPELV = (CIARVbtn.Standard() != "");
+            bool bIARVisAccelOrVel = false, bIARVisAccel = false, bIARVisPELV = false;
+            bool bIARVstd = (CIARVbtn.Standard() != "");
 
             foreach (TreeNode nl1 in treeView.Nodes)
                 foreach (TreeNode i in nl1.Nodes)
@@ -284,50 +284,50 @@ namespace ICalc
                         // Characters 12-13 of the 16-character ISO code give the dimension, such
                         // as AC, VE or AV, and characters 2-5 give the body location. A code
                         // shorter than 14 characters throws here.
-                        string IsoCode = cc.ISOcode.Substring(12, 2);
+                        string strDim = cc.ISOcode.Substring(12, 2);
                         // These flags gather over the checked channels, so the velocity,
                         // displacement and DRI buttons follow any of them.
-                        bIARVisAccel |= (IsoCode == "AC");
-                        bIARVisHIC |= (bIARVisAccel || IsoCode == "VE" || IsoCode == "AV");
-                        bIARVisPELV |= (bPELV && (cc.ISOcode.Substring(2, 4) == "PELV"));
+                        bIARVisAccel |= (strDim == "AC");
+                        bIARVisAccelOrVel |= (bIARVisAccel || strDim == "VE" || strDim == "AV");
+                        bIARVisPELV |= (bIARVstd && (cc.ISOcode.Substring(2, 4) == "PELV"));
                         if (CIARV.IsIARVtype(cc.IARV, "|R|")) nIARVvec++;
                         if ((cc.ISOcode.Substring(2, 4) == "HEAD") && (cc.ISOcode.Substring(12, 2) == "AC"))
-                            nodeCFC++;
+                            nHeadAccel++;
                         else if (CIARV.IsIARVtype(cc.IARV, "Nij"))
                             nIARVnij++;
                     }
                 }
 
             tbnVelocity.Enabled = mnuFunctions_Velocity.Enabled = bIARVisAccel;
-            tbnDisp.Enabled = mnuFunctions_Displacement.Enabled = bIARVisHIC;
+            tbnDisp.Enabled = mnuFunctions_Displacement.Enabled = bIARVisAccelOrVel;
             tbnDRI.Enabled = bIARVisPELV;
 
-            bool nSelected = (nSelN > 0);
-            mnuFunctions.Enabled = mnuFilter.Enabled = mnuScripts.Enabled = mnuFile_SaveChannelAs.Enabled = nSelected;
+            bool bSelected = (nSelN > 0);
+            mnuFunctions.Enabled = mnuFilter.Enabled = mnuScripts.Enabled = mnuFile_SaveChannelAs.Enabled = bSelected;
             // toolbar buttons that need a channel selected
-            tbnRemove.Enabled = tbnCopy.Enabled = tbnPaste.Enabled = tbnGraph.Enabled = tbnDwell.Enabled = tbnSaveAs.Enabled = nSelected;
-            mnuEdit.Enabled = ctxMenuTree_EditISOCode.Enabled = ctxMenuTree_RenameCh.Enabled = nSelected;
+            tbnRemove.Enabled = tbnCopy.Enabled = tbnPaste.Enabled = tbnGraph.Enabled = tbnDwell.Enabled = tbnSaveAs.Enabled = bSelected;
+            mnuEdit.Enabled = ctxMenuTree_EditISOCode.Enabled = ctxMenuTree_RenameCh.Enabled = bSelected;
 
-            mnuScripts_IARVsOnly.Enabled = bPELV; // pelvis test tag
+            mnuScripts_IARVsOnly.Enabled = bIARVstd; // pelvis test tag
             bool HasChannels = !(treeView.Nodes.Count == 0);
             tbnRemoveAll.Enabled = HasChannels;
 
             // Regardless of file load enable if CFC or IARV in file (result of two operations), enable neck button if any single neck IARV
-            tbnHIC.Enabled = (HasChannels && nSelN == 0) || (nodeCFC != 0 && (nodeCFC % 3) == 0);
-            tbnNij.Enabled = (HasChannels && bPELV && (nSelN == 0)) || (nIARVnij != 0 && (nIARVnij % 3) == 0);
+            tbnHIC.Enabled = (HasChannels && nSelN == 0) || (nHeadAccel != 0 && (nHeadAccel % 3) == 0);
+            tbnNij.Enabled = (HasChannels && bIARVstd && (nSelN == 0)) || (nIARVnij != 0 && (nIARVnij % 3) == 0);
 
             // Exactly three checked channels of any kind also enable the resultant, even with no
             // vector IARV.
-            tbnAxyz.Enabled = (HasChannels && bPELV && (nSelN == 0)) || (nIARVvec != 0 && (nIARVvec % 3) == 0) || (nSelN == 3);
+            tbnAxyz.Enabled = (HasChannels && bIARVstd && (nSelN == 0)) || (nIARVvec != 0 && (nIARVvec % 3) == 0) || (nSelN == 3);
 
             bool bExactly_2 = (nSelN == 2);
             tbnVel_RelVel.Enabled = bIARVisAccel && bExactly_2;
-            tbnDsp_RelDsp.Enabled = bIARVisHIC && bExactly_2;
+            tbnDsp_RelDsp.Enabled = bIARVisAccelOrVel && bExactly_2;
             tbnDiff.Enabled = bExactly_2;
             mnuFunctions_Dif.Enabled = mnuFunctions_Add.Enabled = mnuFunctions_MComp.Enabled = bExactly_2;
 
             bool hasGraphs = tabControl.TabCount > 0;
-            tbnGraphAdd.Enabled = nSelected && hasGraphs;
+            tbnGraphAdd.Enabled = bSelected && hasGraphs;
             mnuFile_SaveGraphAs.Enabled = hasGraphs;
             mnuReport.Enabled = hasGraphs;
             // Tab page buttons
