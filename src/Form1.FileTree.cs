@@ -446,19 +446,19 @@ namespace ICalc
 
         private void mnuFile_SaveChannelAs_Click(object sender, EventArgs e)
         {
-            int nSelN;
-            List<TreeNode> nlCH = GetChkNodes(out nSelN);
+            int nFiles;
+            List<TreeNode> nlCH = GetChkNodes(out nFiles);
             if (nlCH == null) return;
 
             SaveFileDialog sDlg = new SaveFileDialog();
             sDlg.Filter = "DTS (Comma delimited) (*.csv)|*.csv|CSV (Comma delimited) (*.csv)|*.csv|Bode (Comma delimited) (*.csv)|*.csv|H5 (HDF5) (*.H5)|*.H5";
             // The default name comes from the first checked channel's file, even when channels
             // from several files are checked.
-            CFileData fPath = (CFileData)nlCH[0].Parent.Tag;
-            sDlg.FileName = Path.GetFileNameWithoutExtension(fPath.FName);
+            CFileData fData = (CFileData)nlCH[0].Parent.Tag;
+            sDlg.FileName = Path.GetFileNameWithoutExtension(fData.FName);
             if (nlCH.Count == 1)
                 sDlg.FileName += " (" + nlCH[0].Text + ")";
-            else if (nlCH.Count != fPath.nChs)
+            else if (nlCH.Count != fData.nChs)
                 sDlg.FileName += " (" + nlCH[0].Text + "...)";
             if (sDlg.ShowDialog() != DialogResult.OK)
                 return;
