@@ -627,16 +627,16 @@ namespace ICalc
                 if (!((Control.ModifierKeys == Keys.Control) || (Control.ModifierKeys == Keys.Shift)))
                     treeViewChkAll(false);  // uncheck everything
                 e.Node.Checked = bNodeState;
-                bool bFlag = false;
+                bool bTimeRangeSet = false;
                 foreach (TreeNode f in e.Node.Nodes)
                 {
                     f.Checked = bNodeState;
-                    if (!bFlag)
+                    if (!bTimeRangeSet)
                         if (bNodeState)
                         {
                             CFileData.CChData cc = (CFileData.CChData)f.Tag;
                             CTimeRange.MultiTimeRange(cc.t0, cc.t1);
-                            bFlag = true;
+                            bTimeRangeSet = true;
                         }
                 }
             }
