@@ -28,10 +28,8 @@ namespace ICalc
                             CFileData.CChData ch = (CFileData.CChData)node.Tag;
                             if (ch.ch == c)
                             {
-                                TreeNode node0 = node;
-
                                 node1.Nodes.Remove(node);
-                                node1.Nodes.Insert(c - 1, node0);
+                                node1.Nodes.Insert(c - 1, node);
                                 // The collection was just changed, so the inner enumeration must
                                 // stop here.
                                 break;
