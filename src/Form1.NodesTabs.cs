@@ -272,27 +272,27 @@ namespace ICalc
         }
 
 
-        public CGraph NewGraphTab(string Name)
+        public CGraph NewGraphTab(string sName)
         {
             TabPage tab = new TabPage();
             tabControl.TabPages.Add(tab);
-            if (Name != "")
+            if (sName != "")
             {
                 int i1;
                 // For a name like "File | Ch1, Ch2", this keeps the part after " | ", then cuts at
                 // the first comma, giving "Ch1...".
-                if ((i1 = Name.IndexOf(" | ")) >= 0)
+                if ((i1 = sName.IndexOf(" | ")) >= 0)
                 {
-                    Name = Name.Substring(i1 + 3);
+                    sName = sName.Substring(i1 + 3);
                 }
-                if ((i1 = Name.IndexOf(',')) >= 0)
+                if ((i1 = sName.IndexOf(',')) >= 0)
                 {
-                    Name = Name.Substring(0, i1) + "...";
+                    sName = sName.Substring(0, i1) + "...";
                 }
                 // Names longer than 25 characters are cut to 22, trailing spaces and dots removed,
                 // and "..." added.
-                if (Name.Length > 25) Name = Name.Remove(22).TrimEnd(' ', '.') + "...";
-                tab.Text = Name;
+                if (sName.Length > 25) sName = sName.Remove(22).TrimEnd(' ', '.') + "...";
+                tab.Text = sName;
             }
             return new CGraph(tab);
         }
