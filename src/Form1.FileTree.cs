@@ -21,7 +21,7 @@ namespace ICalc
 
         public Form1()
         {
-            string bmWindows7 = WindowsIdentity.GetCurrent().Name.ToString().ToUpper();
+            string strUserName = WindowsIdentity.GetCurrent().Name.ToUpper();
 
             InitializeComponent();
             _theForm = this;
@@ -52,10 +52,10 @@ namespace ICalc
 
             Text = Application.ProductName + " <" + Application.ProductVersion + ">";
 
-            Rectangle rRes1;
+            Rectangle rDesktop;
             int nX, nY, nW, nH;
             bool bFnd;
-            List<string> sIVARs;
+            List<string> slistATDs;
             string HelpFile;
             ToolTip tip;
 
@@ -68,9 +68,9 @@ namespace ICalc
                     // Starts as an inverted empty rectangle so the first Union with a screen's
                     // bounds yields that screen. The result is the bounding box of every attached
                     // monitor, which may include areas no monitor covers.
-                    rRes1 = new Rectangle(Int32.MaxValue, Int32.MaxValue, Int32.MinValue, Int32.MinValue);
+                    rDesktop = new Rectangle(Int32.MaxValue, Int32.MaxValue, Int32.MinValue, Int32.MinValue);
                     foreach (Screen s in Screen.AllScreens)
-                        rRes1 = Rectangle.Union(rRes1, s.Bounds);
+                        rDesktop = Rectangle.Union(rDesktop, s.Bounds);
 
                     nX = Properties.Settings.Default.WindowPosX;
                     nY = Properties.Settings.Default.WindowPosY;
@@ -80,14 +80,14 @@ namespace ICalc
                     // The saved size is first clipped to the combined desktop so the position
                     // clamp below always has room. For example, a saved width of 3000 on a
                     // 1920-wide desktop becomes 1920.
-                    if (nW > rRes1.Width) nW = rRes1.Width;
-                    if (nH > rRes1.Height) nH = rRes1.Height;   // app height can't be greater than screen height
+                    if (nW > rDesktop.Width) nW = rDesktop.Width;
+                    if (nH > rDesktop.Height) nH = rDesktop.Height;   // app height can't be greater than screen height
 
                     // Clamps the left edge between the desktop's left side and right side minus
                     // the width, so the whole window stays inside the desktop box. For example,
                     // Left=0, Right=1920, W=800 and a saved X of 1500 gives X=1120.
-                    nX = Math.Min(rRes1.Right - nW, Math.Max(nX, rRes1.Left));
-                    nY = Math.Min(rRes1.Bottom - nH, Math.Max(nY, rRes1.Top));
+                    nX = Math.Min(rDesktop.Right - nW, Math.Max(nX, rDesktop.Left));
+                    nY = Math.Min(rDesktop.Bottom - nH, Math.Max(nY, rDesktop.Top));
 
                     Location = new Point(nX, nY);
                     Width = nW;
@@ -151,8 +151,8 @@ namespace ICalc
                 // IARV choice is never applied without a menu.
                 CIARVbtn.Set(Properties.Settings.Default.IARV);
 
-                sIVARs = new CIARV().GetATDsFromFile(Application.StartupPath + "\\IARV.icalc");
-                foreach (string iATD in sIVARs)
+                slistATDs = new CIARV().GetATDsFromFile(Application.StartupPath + "\\IARV.icalc");
+                foreach (string iATD in slistATDs)
                 {
                     bFnd = false;
                     foreach (ToolStripDropDownItem ti in mnuEdit_SetATD.DropDownItems)
@@ -219,13 +219,12 @@ namespace ICalc
             if (Properties.Settings.Default.t0 != Int16.MaxValue)
             {
                 tbnTime_LSRange.Enabled = true;
-                ToolStripMenuItem t = tbnTime_LSRange;
-                t.Text += " (" + Properties.Settings.Default.t0 + "... " + Properties.Settings.Default.t1 + ")";
+                tbnTime_LSRange.Text += " (" + Properties.Settings.Default.t0 + "... " + Properties.Settings.Default.t1 + ")";
             }
             
             // A user name containing LAB.ADMIN always gets the reset defaults instead of the saved
             // flags, every time the form is built.
-            if (bmWindows7.Contains("LAB.ADMIN"))
+            if (strUserName.Contains("LAB.ADMIN"))
             {
                 // If loaded first time on fresh ws make sure same init is done as Reset
                 mnuSettings_Reset_Click(null, null);
@@ -270,10 +269,10 @@ namespace ICalc
 
         public void btnState()
         {   // Enables buttons accordingly
-            int nodeCFC = 0, nIARVnij = 0, nIARVvec = 0;
+            int nHeadAccel = 0, nIARVnij = 0, nIARVvec = 0;
             int nSelN = 0;
-            bool bIARVisHIC = false, bIARVisAccel = false, bIARVisPELV = false;
-            bool bPELV = (CIARVbtn.Standard() != "");
+            bool bIARVisAccelOrVel = false, bIARVisAccel = false, bIARVisPELV = false;
+            bool bIARVstd = (CIARVbtn.Standard() != "");
 
             foreach (TreeNode nl1 in treeView.Nodes)
                 foreach (TreeNode i in nl1.Nodes)
@@ -285,50 +284,50 @@ namespace ICalc
                         // Characters 12-13 of the 16-character ISO code give the dimension, such
                         // as AC, VE or AV, and characters 2-5 give the body location. A code
                         // shorter than 14 characters throws here.
-                        string IsoCode = cc.ISOcode.Substring(12, 2);
+                        string strDim = cc.ISOcode.Substring(12, 2);
                         // These flags gather over the checked channels, so the velocity,
                         // displacement and DRI buttons follow any of them.
-                        bIARVisAccel |= (IsoCode == "AC");
-                        bIARVisHIC |= (bIARVisAccel || IsoCode == "VE" || IsoCode == "AV");
-                        bIARVisPELV |= (bPELV && (cc.ISOcode.Substring(2, 4) == "PELV"));
+                        bIARVisAccel |= (strDim == "AC");
+                        bIARVisAccelOrVel |= (bIARVisAccel || strDim == "VE" || strDim == "AV");
+                        bIARVisPELV |= (bIARVstd && (cc.ISOcode.Substring(2, 4) == "PELV"));
                         if (CIARV.IsIARVtype(cc.IARV, "|R|")) nIARVvec++;
                         if ((cc.ISOcode.Substring(2, 4) == "HEAD") && (cc.ISOcode.Substring(12, 2) == "AC"))
-                            nodeCFC++;
+                            nHeadAccel++;
                         else if (CIARV.IsIARVtype(cc.IARV, "Nij"))
                             nIARVnij++;
                     }
                 }
 
             tbnVelocity.Enabled = mnuFunctions_Velocity.Enabled = bIARVisAccel;
-            tbnDisp.Enabled = mnuFunctions_Displacement.Enabled = bIARVisHIC;
+            tbnDisp.Enabled = mnuFunctions_Displacement.Enabled = bIARVisAccelOrVel;
             tbnDRI.Enabled = bIARVisPELV;
 
-            bool nSelected = (nSelN > 0);
-            mnuFunctions.Enabled = mnuFilter.Enabled = mnuScripts.Enabled = mnuFile_SaveChannelAs.Enabled = nSelected;
+            bool bSelected = (nSelN > 0);
+            mnuFunctions.Enabled = mnuFilter.Enabled = mnuScripts.Enabled = mnuFile_SaveChannelAs.Enabled = bSelected;
             // toolbar buttons that need a channel selected
-            tbnRemove.Enabled = tbnCopy.Enabled = tbnPaste.Enabled = tbnGraph.Enabled = tbnDwell.Enabled = tbnSaveAs.Enabled = nSelected;
-            mnuEdit.Enabled = ctxMenuTree_EditISOCode.Enabled = ctxMenuTree_RenameCh.Enabled = nSelected;
+            tbnRemove.Enabled = tbnCopy.Enabled = tbnPaste.Enabled = tbnGraph.Enabled = tbnDwell.Enabled = tbnSaveAs.Enabled = bSelected;
+            mnuEdit.Enabled = ctxMenuTree_EditISOCode.Enabled = ctxMenuTree_RenameCh.Enabled = bSelected;
 
-            mnuScripts_IARVsOnly.Enabled = bPELV; // pelvis test tag
+            mnuScripts_IARVsOnly.Enabled = bIARVstd; // pelvis test tag
             bool HasChannels = !(treeView.Nodes.Count == 0);
             tbnRemoveAll.Enabled = HasChannels;
 
             // Regardless of file load enable if CFC or IARV in file (result of two operations), enable neck button if any single neck IARV
-            tbnHIC.Enabled = (HasChannels && nSelN == 0) || (nodeCFC != 0 && (nodeCFC % 3) == 0);
-            tbnNij.Enabled = (HasChannels && bPELV && (nSelN == 0)) || (nIARVnij != 0 && (nIARVnij % 3) == 0);
+            tbnHIC.Enabled = (HasChannels && nSelN == 0) || (nHeadAccel != 0 && (nHeadAccel % 3) == 0);
+            tbnNij.Enabled = (HasChannels && bIARVstd && (nSelN == 0)) || (nIARVnij != 0 && (nIARVnij % 3) == 0);
 
             // Exactly three checked channels of any kind also enable the resultant, even with no
             // vector IARV.
-            tbnAxyz.Enabled = (HasChannels && bPELV && (nSelN == 0)) || (nIARVvec != 0 && (nIARVvec % 3) == 0) || (nSelN == 3);
+            tbnAxyz.Enabled = (HasChannels && bIARVstd && (nSelN == 0)) || (nIARVvec != 0 && (nIARVvec % 3) == 0) || (nSelN == 3);
 
             bool bExactly_2 = (nSelN == 2);
             tbnVel_RelVel.Enabled = bIARVisAccel && bExactly_2;
-            tbnDsp_RelDsp.Enabled = bIARVisHIC && bExactly_2;
+            tbnDsp_RelDsp.Enabled = bIARVisAccelOrVel && bExactly_2;
             tbnDiff.Enabled = bExactly_2;
             mnuFunctions_Dif.Enabled = mnuFunctions_Add.Enabled = mnuFunctions_MComp.Enabled = bExactly_2;
 
             bool hasGraphs = tabControl.TabCount > 0;
-            tbnGraphAdd.Enabled = nSelected && hasGraphs;
+            tbnGraphAdd.Enabled = bSelected && hasGraphs;
             mnuFile_SaveGraphAs.Enabled = hasGraphs;
             mnuReport.Enabled = hasGraphs;
             // Tab page buttons
@@ -447,19 +446,19 @@ namespace ICalc
 
         private void mnuFile_SaveChannelAs_Click(object sender, EventArgs e)
         {
-            int nSelN;
-            List<TreeNode> nlCH = GetChkNodes(out nSelN);
+            int nFiles;
+            List<TreeNode> nlCH = GetChkNodes(out nFiles);
             if (nlCH == null) return;
 
             SaveFileDialog sDlg = new SaveFileDialog();
             sDlg.Filter = "DTS (Comma delimited) (*.csv)|*.csv|CSV (Comma delimited) (*.csv)|*.csv|Bode (Comma delimited) (*.csv)|*.csv|H5 (HDF5) (*.H5)|*.H5";
             // The default name comes from the first checked channel's file, even when channels
             // from several files are checked.
-            CFileData fPath = (CFileData)nlCH[0].Parent.Tag;
-            sDlg.FileName = Path.GetFileNameWithoutExtension(fPath.FName);
+            CFileData fData = (CFileData)nlCH[0].Parent.Tag;
+            sDlg.FileName = Path.GetFileNameWithoutExtension(fData.FName);
             if (nlCH.Count == 1)
                 sDlg.FileName += " (" + nlCH[0].Text + ")";
-            else if (nlCH.Count != fPath.nChs)
+            else if (nlCH.Count != fData.nChs)
                 sDlg.FileName += " (" + nlCH[0].Text + "...)";
             if (sDlg.ShowDialog() != DialogResult.OK)
                 return;
@@ -628,16 +627,16 @@ namespace ICalc
                 if (!((Control.ModifierKeys == Keys.Control) || (Control.ModifierKeys == Keys.Shift)))
                     treeViewChkAll(false);  // uncheck everything
                 e.Node.Checked = bNodeState;
-                bool bFlag = false;
+                bool bTimeRangeSet = false;
                 foreach (TreeNode f in e.Node.Nodes)
                 {
                     f.Checked = bNodeState;
-                    if (!bFlag)
+                    if (!bTimeRangeSet)
                         if (bNodeState)
                         {
                             CFileData.CChData cc = (CFileData.CChData)f.Tag;
                             CTimeRange.MultiTimeRange(cc.t0, cc.t1);
-                            bFlag = true;
+                            bTimeRangeSet = true;
                         }
                 }
             }
