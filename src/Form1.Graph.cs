@@ -148,20 +148,20 @@ namespace ICalc
                         }
                         if (rc != "Skip")
                         {
-                            double[] Xaxis = null;
+                            double[] dataCopy = null;
                             // Channels whose ISO code starts with 'X' keep a copy of their data.
                             // If filtering fails, that copy is restored directly instead of being
                             // reloaded from file.
                             if (cCh.ISOcode[0] == 'X')
                             {
-                                Xaxis = (double[])data.Clone();
+                                dataCopy = (double[])data.Clone();
                             }
                             // Only the first sample is tested for NaN or Infinity. A filter result
                             // that blows up at its start is treated the same as a null result.
                             if ((data = Filter(data, cfc, tn, _bRunScript)) == null || 
                                 double.IsNaN(data[0]) || double.IsInfinity(data[0]))
                             {
-                                if (Xaxis == null)
+                                if (dataCopy == null)
                                 {
                                     // Clearing the cache forces ChData to re-read the raw,
                                     // unfiltered samples.
@@ -175,8 +175,8 @@ namespace ICalc
                                 }
                                 else
                                 {
-                                    cCh.Data = data = (double[])Xaxis.Clone();
-                                    Xaxis = null;
+                                    cCh.Data = data = (double[])dataCopy.Clone();
+                                    dataCopy = null;
                                 }
                             }
                         }
