@@ -57,7 +57,7 @@ namespace ICalc
             string series, strGraphType;
             bool bStop = false;
 
-            CMsgDlg dlgProgress = null; string eg;
+            CMsgDlg dlgProgress = null; string strPassFail;
             CCorrTable corridorTable; double pd, perc;
 
             Cursor.Current = Cursors.WaitCursor;
@@ -343,8 +343,8 @@ namespace ICalc
                         else AddTabText(cg.Tab, tn.Text, "");
 
                         series = Xopt + ":" + strChanName.UConcat(series, " - ");
-                        string eh = Xopt == "dR" ? "Relative Displacement (m)" : "Relative Velocity (m/s)";
-                        cg.GraphLineSeries(cg.UniqueSeries(series), strRhoCh.UConcat(SerToolTip(tn), ""), DataX, data, title, "Time (ms)", eh, bState_Char_MinMaxLabels, bState_Char_t0);
+                        string strYTitle = Xopt == "dR" ? "Relative Displacement (m)" : "Relative Velocity (m/s)";
+                        cg.GraphLineSeries(cg.UniqueSeries(series), strRhoCh.UConcat(SerToolTip(tn), ""), DataX, data, title, "Time (ms)", strYTitle, bState_Char_MinMaxLabels, bState_Char_t0);
                     }
                 }
 
@@ -1027,11 +1027,11 @@ namespace ICalc
                                         else mx = mnLt;
                                     }
 
-                                    eg = !new CFunctions().InRect(DataX[mx], data[mx], iarvvar.val[1], iarvvar.val[0], iarvvar.val[3], iarvvar.val[2]) ? "Fail" : "Pass";
+                                    strPassFail = !new CFunctions().InRect(DataX[mx], data[mx], iarvvar.val[1], iarvvar.val[0], iarvvar.val[3], iarvvar.val[2]) ? "Fail" : "Pass";
 
                                     corridorTable = new CCorrTable();
                                     corridorTable.Add(cCh.Descr, cCh.SerNo, cCh.ISOcode, iarvvar.Type, cCh.Unit, iarvvar.val[0].ToString("F1"), data[mx].ToString("F1"),
-                                        iarvvar.val[2].ToString("F1"), iarvvar.val[1].ToString("F1"), DataX[mx].ToString("F1"), iarvvar.val[3].ToString("F1"), eg);
+                                        iarvvar.val[2].ToString("F1"), iarvvar.val[1].ToString("F1"), DataX[mx].ToString("F1"), iarvvar.val[3].ToString("F1"), strPassFail);
                                     break;
 
                                 // ################# TCOR ############
