@@ -662,10 +662,10 @@ namespace ICalc
                                     // on, a channel with a different CFC is re-filtered from
                                     // T0ind.
                                     int nCFC = (int)iarvvar.val[0];
-                                    string[] msg4 = new string[] { "", "" };
+                                    string[] strFilterInfo = new string[] { "", "" };
                                     if (mnuSettings_AutoFilter.Checked && cCh.CFC != nCFC)
                                     {
-                                        double[] d1 = Filter(ref msg4, (double[])data.Clone(), nCFC, tn, false, _bRunScript, T0ind);
+                                        double[] d1 = Filter(ref strFilterInfo, (double[])data.Clone(), nCFC, tn, false, _bRunScript, T0ind);
                                         if (d1 == null)
                                         {
                                             Status("Error - re-filtering " + tn.Text + " for Nij, proceeding with current filter");
@@ -684,18 +684,18 @@ namespace ICalc
                                     }
 
                                     strChanName = strChanName.UConcat(series, ", ");
-                                    strRhoCh = strRhoCh.UConcat(SerToolTip(tn, msg4[0], msg4[1]), "");
+                                    strRhoCh = strRhoCh.UConcat(SerToolTip(tn, strFilterInfo[0], strFilterInfo[1]), "");
 
                                     // Evaluation waits until all three inputs have arrived,
                                     // whatever order they come in.
                                     if (Nijord != 3) break;
 
                                     var nij = CIARV.Nij(DataX, DataY, DataN, DataM, iarvvar);
-                                    var s5 = iarvvar.Name.Split();
+                                    var words = iarvvar.Name.Split();
                                     // The second word of the IARV name is cut to its first 12
                                     // characters and given the "[FxFzMy]" suffix. That word must
                                     // be at least 12 characters long.
-                                    string Name_ = iarvvar.Name.Replace(s5[1], s5[1].Remove(12) + "[FxFzMy]");
+                                    string Name_ = iarvvar.Name.Replace(words[1], words[1].Remove(12) + "[FxFzMy]");
 
                                     if (nij == null)
                                     {
@@ -706,8 +706,7 @@ namespace ICalc
                                     {
                                         strGraphType = "Nij:" + strChanName;
 
-                                        var IARVTable = new CIARVTable();
-                                        IARVTable.Add(file, strChanName.SubstringAt(0, 1) + "...", Name_, nij.maxNij.ToString("F2"), nij.tmaxNij.ToString("0"), nij.pIA.ToString());
+                                        new CIARVTable().Add(file, strChanName.SubstringAt(0, 1) + "...", Name_, nij.maxNij.ToString("F2"), nij.tmaxNij.ToString("0"), nij.pIA.ToString());
 
                                         // Kite onto Multiple - xNij graph or Multiple-in-One
                                         if (bAdd) cgv = cg;
