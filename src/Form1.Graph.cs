@@ -757,16 +757,16 @@ namespace ICalc
 
                                 // ################     DWELL      #################
                                 case "Dwell":   // time on x and data on y (no data for model)
-                                    string s2 = "";
+                                    string strSign = "";
                                     // With co-dwell off, each dwell IARV gets its own tab, signed
                                     // "-" or "+" from its name.
                                     if (!mnuSettings_Chart_CoDwells.Checked)
-                                        s2 = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
+                                        strSign = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
 
                                     if (bAdd == true) cgDwell = cg;
-                                    else if (cgDwell == null) cgDwell = NewGraphTab(s2 + "Dwell:" + tn.Text);
+                                    else if (cgDwell == null) cgDwell = NewGraphTab(strSign + "Dwell:" + tn.Text);
                                     else if (mnuSettings_Chart_CoDwells.Checked == false)
-                                        cgDwell = NewGraphTab(s2 + "Dwell:" + tn.Text);
+                                        cgDwell = NewGraphTab(strSign + "Dwell:" + tn.Text);
 
                                     // With co-dwell on, the names of later channels are added to
                                     // the shared tab's title.
@@ -777,9 +777,9 @@ namespace ICalc
 
                                     cgDwell.GraphIARVSeries(x3, iarvvar);
 
-                                    s2 = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
+                                    strSign = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
 
-                                    cgDwell.GraphLineSeries(s2 + "Dwell:" + series, SerToolTip(tn), x1, dwell, title, "Duration (ms)", "N", bState_Char_MinMaxLabels);
+                                    cgDwell.GraphLineSeries(strSign + "Dwell:" + series, SerToolTip(tn), x1, dwell, title, "Duration (ms)", "N", bState_Char_MinMaxLabels);
 
                                     // MinMax with val[0] picks the reported extreme. The sign of
                                     // the limit is presumably what selects max or min.
