@@ -125,8 +125,7 @@ namespace ICalc
         public void Graph3Nodes(string graph_type, bool bAdd = false)
         {
             int nXYZ = 0;
-            bool g = false;
-            string gType = graph_type;
+            bool bGraphed = false;
 
             // A null result means nothing is checked, in which case every node is checked to use
             // as the search set and the original empty selection is restored afterwards.
@@ -147,14 +146,14 @@ namespace ICalc
                 foreach (TreeNode tn in theNodes) // graph already selected |R| triplets
                 {
                     CFileData.CChData chd = ((CFileData.CChData)tn.Tag);
-                    if (CIARV.IsIARVtype(chd.IARV, gType))
+                    if (CIARV.IsIARVtype(chd.IARV, graph_type))
                     {
                         tn.Checked = true;
                         // Every third matching channel completes a triplet, which is graphed at
                         // once; a leftover group of one or two is never graphed.
                         if (++nXYZ == 3)
                         {
-                            g = Graph(graph_type, bAdd);
+                            bGraphed = Graph(graph_type, bAdd);
                             nXYZ = 0;
                             treeViewChkAll(false);
                         }
@@ -165,7 +164,7 @@ namespace ICalc
                         tn.Checked = true;
                         if (++nXYZ == 3)
                         {
-                            g = Graph(graph_type, bAdd);
+                            bGraphed = Graph(graph_type, bAdd);
                             nXYZ = 0;
                             treeViewChkAll(false);
                         }
@@ -177,7 +176,7 @@ namespace ICalc
 
             // Under a script no status is reported, and for |R| a plain Graph call is still
             // attempted when no full triplet was found.
-            if (!g && !_bRunScript) // graph erroneous selection or graph_type == |R|
+            if (!bGraphed && !_bRunScript) // graph erroneous selection or graph_type == |R|
             {
                 if (graph_type == "|R|") Graph("|R|", bAdd);
                 // else display an error message
