@@ -441,26 +441,26 @@ namespace ICalc
 
         private void tbnTime_Reset_Click(object sender, EventArgs e)
         {
-            bool f = false;
+            bool bRangeSet = false;
             // The reset starts from the first checked channel's range and widens it with each
             // further checked channel.
             CTimeRange.UserModOff();
             CTimeRange.Clear();
 
-            foreach (TreeNode fData in treeView.Nodes)
+            foreach (TreeNode fileNode in treeView.Nodes)
             {
-                CFileData file = (CFileData)fData.Tag;
+                CFileData file = (CFileData)fileNode.Tag;
 
-                foreach (TreeNode chNode in fData.Nodes)
+                foreach (TreeNode chNode in fileNode.Nodes)
                 {
                     if (chNode.Checked)
                     {
                         CFileData.CChData chData = (CFileData.CChData)chNode.Tag;
-                        if (f) CTimeRange.MultiTimeRange(chData.t0, chData.t1);
+                        if (bRangeSet) CTimeRange.MultiTimeRange(chData.t0, chData.t1);
                         else
                         {
                             CTimeRange.TimeRange(chData.t0, chData.t1);
-                            f = true;
+                            bRangeSet = true;
                         }
                     }
                 }
@@ -706,10 +706,10 @@ namespace ICalc
             CFileData.CChData nD;
             for (int k = 0; k < maxRows; k++)
             {
-                foreach (TreeNode draw in chkNodes)
+                foreach (TreeNode node in chkNodes)
                 {
-                    nD = (CFileData.CChData)draw.Tag;
-                    if (draw != chkNodes[0]) strB.Append("\t");
+                    nD = (CFileData.CChData)node.Tag;
+                    if (node != chkNodes[0]) strB.Append("\t");
                     // Shorter channels get blank cells once their data runs out, so all columns
                     // stay row-aligned.
                     if (k < nD.Data.Length) strB.Append(nD.Data[k]);
