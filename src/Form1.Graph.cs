@@ -510,7 +510,7 @@ namespace ICalc
 
                         // This is the frequency where the response is -3 dB. It is 1650 Hz for CFC
                         // 1000 and CFC * 5/3 otherwise, for example 100 Hz for CFC 60.
-                        double fcfc = cCh.CFC == 1000 ? 1650 : (((double)cCh.CFC) * 5.0 / 3.0);
+                        double fcfc = cCh.CFC == 1000 ? 1650 : (cCh.CFC * 5.0 / 3.0);
                         // The horizontal -3 dB marker spans ±20 % around that frequency. For CFC
                         // 60 it runs from 80 to 120 Hz.
                         cg.GraphLine("-3dB CFC" + cCh.CFC, fcfc * 0.8, -3, fcfc * 1.2, -3, Color.Black, true);
