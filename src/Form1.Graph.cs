@@ -57,7 +57,7 @@ namespace ICalc
             string series, strGraphType;
             bool bStop = false;
 
-            CMsgDlg dlgProgress = null; string eg;
+            CMsgDlg dlgProgress = null; string strPassFail;
             CCorrTable corridorTable; double pd, perc;
 
             Cursor.Current = Cursors.WaitCursor;
@@ -148,20 +148,20 @@ namespace ICalc
                         }
                         if (rc != "Skip")
                         {
-                            double[] Xaxis = null;
+                            double[] dataCopy = null;
                             // Channels whose ISO code starts with 'X' keep a copy of their data.
                             // If filtering fails, that copy is restored directly instead of being
                             // reloaded from file.
                             if (cCh.ISOcode[0] == 'X')
                             {
-                                Xaxis = (double[])data.Clone();
+                                dataCopy = (double[])data.Clone();
                             }
                             // Only the first sample is tested for NaN or Infinity. A filter result
                             // that blows up at its start is treated the same as a null result.
                             if ((data = Filter(data, cfc, tn, _bRunScript)) == null || 
                                 double.IsNaN(data[0]) || double.IsInfinity(data[0]))
                             {
-                                if (Xaxis == null)
+                                if (dataCopy == null)
                                 {
                                     // Clearing the cache forces ChData to re-read the raw,
                                     // unfiltered samples.
@@ -175,8 +175,8 @@ namespace ICalc
                                 }
                                 else
                                 {
-                                    cCh.Data = data = (double[])Xaxis.Clone();
-                                    Xaxis = null;
+                                    cCh.Data = data = (double[])dataCopy.Clone();
+                                    dataCopy = null;
                                 }
                             }
                         }
@@ -343,8 +343,8 @@ namespace ICalc
                         else AddTabText(cg.Tab, tn.Text, "");
 
                         series = Xopt + ":" + strChanName.UConcat(series, " - ");
-                        string eh = Xopt == "dR" ? "Relative Displacement (m)" : "Relative Velocity (m/s)";
-                        cg.GraphLineSeries(cg.UniqueSeries(series), strRhoCh.UConcat(SerToolTip(tn), ""), DataX, data, title, "Time (ms)", eh, bState_Char_MinMaxLabels, bState_Char_t0);
+                        string strYTitle = Xopt == "dR" ? "Relative Displacement (m)" : "Relative Velocity (m/s)";
+                        cg.GraphLineSeries(cg.UniqueSeries(series), strRhoCh.UConcat(SerToolTip(tn), ""), DataX, data, title, "Time (ms)", strYTitle, bState_Char_MinMaxLabels, bState_Char_t0);
                     }
                 }
 
@@ -510,7 +510,7 @@ namespace ICalc
 
                         // This is the frequency where the response is -3 dB. It is 1650 Hz for CFC
                         // 1000 and CFC * 5/3 otherwise, for example 100 Hz for CFC 60.
-                        double fcfc = cCh.CFC == 1000 ? 1650 : (((double)cCh.CFC) * 5.0 / 3.0);
+                        double fcfc = cCh.CFC == 1000 ? 1650 : (cCh.CFC * 5.0 / 3.0);
                         // The horizontal -3 dB marker spans ±20 % around that frequency. For CFC
                         // 60 it runs from 80 to 120 Hz.
                         cg.GraphLine("-3dB CFC" + cCh.CFC, fcfc * 0.8, -3, fcfc * 1.2, -3, Color.Black, true);
@@ -662,10 +662,10 @@ namespace ICalc
                                     // on, a channel with a different CFC is re-filtered from
                                     // T0ind.
                                     int nCFC = (int)iarvvar.val[0];
-                                    string[] msg4 = new string[] { "", "" };
+                                    string[] strFilterInfo = new string[] { "", "" };
                                     if (mnuSettings_AutoFilter.Checked && cCh.CFC != nCFC)
                                     {
-                                        double[] d1 = Filter(ref msg4, (double[])data.Clone(), nCFC, tn, false, _bRunScript, T0ind);
+                                        double[] d1 = Filter(ref strFilterInfo, (double[])data.Clone(), nCFC, tn, false, _bRunScript, T0ind);
                                         if (d1 == null)
                                         {
                                             Status("Error - re-filtering " + tn.Text + " for Nij, proceeding with current filter");
@@ -684,18 +684,18 @@ namespace ICalc
                                     }
 
                                     strChanName = strChanName.UConcat(series, ", ");
-                                    strRhoCh = strRhoCh.UConcat(SerToolTip(tn, msg4[0], msg4[1]), "");
+                                    strRhoCh = strRhoCh.UConcat(SerToolTip(tn, strFilterInfo[0], strFilterInfo[1]), "");
 
                                     // Evaluation waits until all three inputs have arrived,
                                     // whatever order they come in.
                                     if (Nijord != 3) break;
 
                                     var nij = CIARV.Nij(DataX, DataY, DataN, DataM, iarvvar);
-                                    var s5 = iarvvar.Name.Split();
+                                    var words = iarvvar.Name.Split();
                                     // The second word of the IARV name is cut to its first 12
                                     // characters and given the "[FxFzMy]" suffix. That word must
                                     // be at least 12 characters long.
-                                    string Name_ = iarvvar.Name.Replace(s5[1], s5[1].Remove(12) + "[FxFzMy]");
+                                    string Name_ = iarvvar.Name.Replace(words[1], words[1].Remove(12) + "[FxFzMy]");
 
                                     if (nij == null)
                                     {
@@ -706,8 +706,7 @@ namespace ICalc
                                     {
                                         strGraphType = "Nij:" + strChanName;
 
-                                        var IARVTable = new CIARVTable();
-                                        IARVTable.Add(file, strChanName.SubstringAt(0, 1) + "...", Name_, nij.maxNij.ToString("F2"), nij.tmaxNij.ToString("0"), nij.pIA.ToString());
+                                        new CIARVTable().Add(file, strChanName.SubstringAt(0, 1) + "...", Name_, nij.maxNij.ToString("F2"), nij.tmaxNij.ToString("0"), nij.pIA.ToString());
 
                                         // Kite onto Multiple - xNij graph or Multiple-in-One
                                         if (bAdd) cgv = cg;
@@ -758,16 +757,16 @@ namespace ICalc
 
                                 // ################     DWELL      #################
                                 case "Dwell":   // time on x and data on y (no data for model)
-                                    string s2 = "";
+                                    string strSign = "";
                                     // With co-dwell off, each dwell IARV gets its own tab, signed
                                     // "-" or "+" from its name.
                                     if (!mnuSettings_Chart_CoDwells.Checked)
-                                        s2 = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
+                                        strSign = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
 
                                     if (bAdd == true) cgDwell = cg;
-                                    else if (cgDwell == null) cgDwell = NewGraphTab(s2 + "Dwell:" + tn.Text);
+                                    else if (cgDwell == null) cgDwell = NewGraphTab(strSign + "Dwell:" + tn.Text);
                                     else if (mnuSettings_Chart_CoDwells.Checked == false)
-                                        cgDwell = NewGraphTab(s2 + "Dwell:" + tn.Text);
+                                        cgDwell = NewGraphTab(strSign + "Dwell:" + tn.Text);
 
                                     // With co-dwell on, the names of later channels are added to
                                     // the shared tab's title.
@@ -778,9 +777,9 @@ namespace ICalc
 
                                     cgDwell.GraphIARVSeries(x3, iarvvar);
 
-                                    s2 = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
+                                    strSign = iarvvar.Name.Contains("Dwell (-") ? "-" : "+";
 
-                                    cgDwell.GraphLineSeries(s2 + "Dwell:" + series, SerToolTip(tn), x1, dwell, title, "Duration (ms)", "N", bState_Char_MinMaxLabels);
+                                    cgDwell.GraphLineSeries(strSign + "Dwell:" + series, SerToolTip(tn), x1, dwell, title, "Duration (ms)", "N", bState_Char_MinMaxLabels);
 
                                     // MinMax with val[0] picks the reported extreme. The sign of
                                     // the limit is presumably what selects max or min.
@@ -1027,11 +1026,11 @@ namespace ICalc
                                         else mx = mnLt;
                                     }
 
-                                    eg = !new CFunctions().InRect(DataX[mx], data[mx], iarvvar.val[1], iarvvar.val[0], iarvvar.val[3], iarvvar.val[2]) ? "Fail" : "Pass";
+                                    strPassFail = !new CFunctions().InRect(DataX[mx], data[mx], iarvvar.val[1], iarvvar.val[0], iarvvar.val[3], iarvvar.val[2]) ? "Fail" : "Pass";
 
                                     corridorTable = new CCorrTable();
                                     corridorTable.Add(cCh.Descr, cCh.SerNo, cCh.ISOcode, iarvvar.Type, cCh.Unit, iarvvar.val[0].ToString("F1"), data[mx].ToString("F1"),
-                                        iarvvar.val[2].ToString("F1"), iarvvar.val[1].ToString("F1"), DataX[mx].ToString("F1"), iarvvar.val[3].ToString("F1"), eg);
+                                        iarvvar.val[2].ToString("F1"), iarvvar.val[1].ToString("F1"), DataX[mx].ToString("F1"), iarvvar.val[3].ToString("F1"), strPassFail);
                                     break;
 
                                 // ################# TCOR ############
