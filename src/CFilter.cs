@@ -42,9 +42,8 @@ namespace ICalc
             // Example: with CFC 1000 the cutoff becomes 2077.5. At a 10000 Hz sampling rate, ccc =
             // tan(pi*0.20775), about 0.765.
             CutOff *= 2.0775;                                                   // Filter coefficients (see Kerkhoffs paper)
-            double PI = Math.PI;
 
-            double ccc = Math.Tan(CutOff * PI / Samplingrate);
+            double ccc = Math.Tan(CutOff * Math.PI / Samplingrate);
 
             // The constant is the square root of 2, the damping term of a second-order Butterworth
             // filter.
@@ -159,8 +158,8 @@ namespace ICalc
             }
 
             // unknown/not standard body part, go by sensor location, not ISO
-            string bodypart1 = ISOcode.Substring(15, 1);
-            switch (bodypart1)
+            string filterclass = ISOcode.Substring(15, 1);
+            switch (filterclass)
             {
                 case "A":
                     return 1000;
