@@ -75,14 +75,14 @@ namespace ICalc
 			double[] outdata = new double[npts];
 			// Trapezoid area is dt/2 * (x0 + x1), so the half step is folded into one factor. A
 			// step of 0.1 ms becomes 0.00005 s.
-			double	str = sampleTime_msec / 2.0;
+			double	halfstep = sampleTime_msec / 2.0;
 
 			if (bMsecToSec)
-				str /= 1000.0;
+				halfstep /= 1000.0;
 
 			// Input in g is scaled to m/s^2, so acceleration integrates to m/s.
 			if (bGsToMPS2)
-				str *= 9.80665;
+				halfstep *= 9.80665;
 
 			double x0 = indata[0];
 			double x1, y0, y1;
@@ -91,7 +91,7 @@ namespace ICalc
 			for (int i = 1; i < npts; i++)
 			{
 				x1 = indata[i];
- 				y1 = y0 + str * (x1 + x0);
+ 				y1 = y0 + halfstep * (x1 + x0);
 				outdata[i] = y1;
  				x0 = x1;
 				y0 = y1;
@@ -176,7 +176,7 @@ namespace ICalc
 			{
 				// This is the first sample above 20% of the peak magnitude. If all data are zero
 				// nothing exceeds it, and ip stays 0.
-				if (Math.Abs((double)indata[i]) > triggerval)
+				if (Math.Abs(indata[i]) > triggerval)
 				{
                ip = i; // @ pulse peak
 					break;
@@ -235,7 +235,7 @@ namespace ICalc
 			// Derivative over 3 points: the point following [i] minus the point prior,
 			// divided by the two time steps.
 			for (int i = 1; i < npts - 1; i++)
-				outdata[i] = ( (double)indata[i + 1] - (double)indata[i - 1] ) / dt;
+				outdata[i] = ( indata[i + 1] - indata[i - 1] ) / dt;
 
 			return outdata;
 		}
@@ -252,11 +252,10 @@ namespace ICalc
 		{
 			// scale mult = d; where d = diameter of marker in mm. divide results by # pulses to get velocity
 			// ms per sample
-         double pulse_max = MinMax((double[])indata, 0);
+         double pulse_max = MinMax(indata, 0);
 				
 		   double trigger = pulse_max * 0.2; // 20 percent threshold
-			// Despite its name, this holds seconds per sample.
-			double ms_per_sample = (timedata[1] - timedata[0]) / 1000.0; // msec to secs
+			double sec_per_sample = (timedata[1] - timedata[0]) / 1000.0; // msec to secs
 			double pulse_diameter = d_mm / 1000.0; // mm to m
 
 			// From t = 0 to the pulse find the times where a waveform crosses a threshold,
@@ -297,7 +296,7 @@ namespace ICalc
 						// The gap is measured from the first rising crossing to the next rise
 						// after the signal dropped below the trigger. For example, d = 10 mm over
 						// 50 samples of 0.1 ms gives 0.01 / (50 * 0.0001) = 2 m/s.
-						sum_vels += pulse_diameter / ((k - first_pt) * ( ms_per_sample)); // est. velocity
+						sum_vels += pulse_diameter / ((k - first_pt) * ( sec_per_sample)); // est. velocity
 						npulses++;
 						break;
 					}
@@ -478,14 +477,14 @@ namespace ICalc
 
 			return outdata;
 		}
-		public double[] ScaleAdd(double[] indata, double scalefactor)
+		public double[] ScaleAdd(double[] indata, double offset)
 		{
 			if (indata == null)
 				return null;
 
 			double[] outdata = new double[indata.Length];
 			for (int i = 0; i < outdata.Length; i++)
-				outdata[i] = indata[i] + scalefactor;
+				outdata[i] = indata[i] + offset;
 
 			return outdata;
 		}
@@ -676,17 +675,17 @@ namespace ICalc
 				return Double.NaN;
 			
 			int npts = indata.Length;
-			double avge = 0.0, deviate = 0.0;
+			double sum = 0.0, deviate = 0.0;
 
 			int i;
          for (i = 0; i < npts; i++)
-                avge += (double)indata[i];
-         avg = avge / npts;
+                sum += indata[i];
+         avg = sum / npts;
 			
 			double sumdevsqr = 0.0;
 			for (long j = 0; j < npts; j++ )
 			{ 
-				deviate = (double)indata[j] - avg;
+				deviate = indata[j] - avg;
 				sumdevsqr += deviate * deviate;
 			}
 			// This is the sample deviation, divided by n - 1. One point gives 0/0 = NaN.
