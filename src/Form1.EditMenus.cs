@@ -555,7 +555,7 @@ namespace ICalc
 			}
 			// Converts a cutoff frequency to a CFC as cutoff * 3 / 5, truncated. For example, 1650
 			// Hz gives CFC 990 and 100 Hz gives CFC 60.
-			cfc = (int)((double)cut_freq * 3d / 5d);
+			cfc = (int)(cut_freq * 3d / 5d);
 			FilterAtCFC(cfc);
 		}
 		#endregion
@@ -660,7 +660,7 @@ namespace ICalc
 			string status_filter_sample;
 			string status_zero;
 			double[] outdata = indata;
-			string zeroChar;
+			string zeroText;
 			CFileData.CChData chdata;
 			chdata = (CFileData.CChData)node.Tag;
 			status_filter_sample = "";
@@ -705,11 +705,11 @@ namespace ICalc
 			if (mnuSettings_AutoZero.Checked) {
 				// Auto-zero uses the first 200 points as the pre-trigger baseline, the same
 				// default offered by the Zero menu.
-				if ((outdata = CFunctions.Zero(outdata, out zeroChar, 200)) != null) {
-					status_zero = "Zero: " + zeroChar;
-					Status(string.Format("\\Zeroed {0} {1}", node.Text, zeroChar));
+				if ((outdata = CFunctions.Zero(outdata, out zeroText, 200)) != null) {
+					status_zero = "Zero: " + zeroText;
+					Status(string.Format("\\Zeroed {0} {1}", node.Text, zeroText));
 					if (bModNode) {
-						UpdateNodeInfo(node, "Zero", zeroChar);
+						UpdateNodeInfo(node, "Zero", zeroText);
 						UpdateNodeInfo(node, "Data range", "");
 					}
 				}
@@ -742,7 +742,7 @@ namespace ICalc
 			List<string> ret;
 			CMsgDlg dlg;
 			int progress;
-			string zeroChar;
+			string zeroText;
 			CFileData.CChData chdata;
 			double[] outdata;
 			double tRes;
@@ -764,7 +764,7 @@ namespace ICalc
 			tZero = 0;
 			isTime = false;
 			if (ret[1].Contains("ms")) {
-				tZero = (double)index;
+				tZero = index;
 				isTime = true;
 			}
 
@@ -782,8 +782,8 @@ namespace ICalc
 					// Time per sample comes from the time range over DataLen - 1 intervals. For
 					// example, t0 = -50, t1 = 150 and 2001 points give 0.1 ms, so -20 ms maps to
 					// index 300.
-					tRes = ((double)chdata.t1 - (double)chdata.t0) / (chdata.DataLen - 1);
-					index = (int)((tZero - (double)chdata.t0) / tRes);
+					tRes = (chdata.t1 - chdata.t0) / (chdata.DataLen - 1);
+					index = (int)((tZero - chdata.t0) / tRes);
 					// Clamps the computed index into the data so that times outside the range zero
 					// on the first or last point.
 					if (index < 0) {
@@ -792,10 +792,10 @@ namespace ICalc
 						index = outdata.Length - 1;
 					}
 				}
-				if ((chdata.Data = CFunctions.Zero(outdata, out zeroChar, index)) != null) {
+				if ((chdata.Data = CFunctions.Zero(outdata, out zeroText, index)) != null) {
 					UpdateNodeInfo(n, "Data range", "");
-					UpdateNodeInfo(n, "Zero", zeroChar);
-					Status(string.Format("{0} zeroed {1}", n.Text, zeroChar));
+					UpdateNodeInfo(n, "Zero", zeroText);
+					Status(string.Format("{0} zeroed {1}", n.Text, zeroText));
 				}
 			}
 			if (dlg != null) {
@@ -845,7 +845,7 @@ namespace ICalc
 			CMsgDlg dlg;
 			int progress;
 			char op;
-			double mult;
+			double operand;
 			int i;
 			CFileData.CChData chdata;
 			double[] outdata;
@@ -874,11 +874,11 @@ namespace ICalc
 			}
 
 			// When no operator is found, the loop leaves i at ret1.Length.
-			if (i == ret1.Length || !double.TryParse(ret1.Substring(i + 1), out mult)) {
+			if (i == ret1.Length || !double.TryParse(ret1.Substring(i + 1), out operand)) {
 				Status("Error - unrecognized format");
 				return;
 			}
-			dlg = new CMsgDlg().ShowProgress(this, "Scale function: " + op + mult.ToString() + "...", "Scale", "Cancel");
+			dlg = new CMsgDlg().ShowProgress(this, "Scale function: " + op + operand.ToString() + "...", "Scale", "Cancel");
 			progress = 0;
 
 			foreach (TreeNode n in node) {
@@ -891,23 +891,23 @@ namespace ICalc
 				chdata.Data = outdata = CFileData.ChData(n);
 				switch (op) {
 				case '+':
-					chdata.Data = new CFunctions().ScaleAdd(outdata, mult);
+					chdata.Data = new CFunctions().ScaleAdd(outdata, operand);
 					break;
 				case '-':
-					chdata.Data = new CFunctions().ScaleAdd(outdata, -mult);
+					chdata.Data = new CFunctions().ScaleAdd(outdata, -operand);
 					break;
 				case '*':
-					chdata.Data = new CFunctions().ScaleMult(outdata, mult);
+					chdata.Data = new CFunctions().ScaleMult(outdata, operand);
 					break;
 				case '/':
-					chdata.Data = new CFunctions().ScaleMult(outdata, 1D / mult);
+					chdata.Data = new CFunctions().ScaleMult(outdata, 1D / operand);
 					break;
 				}
 				UpdateNodeInfo(n, "Data range", "");
 				// Scaled data is marked derived with an 'X' in ISO position 0. Filter then no
 				// longer tries to reload it unfiltered.
 				UpdateNodeInfo(n, "ISOcode", chdata.ISOcode.ReplaceAt(0, "X"));
-				Status("Scaled (" + op + mult.ToString() + ") " + n.Text);
+				Status("Scaled (" + op + operand.ToString() + ") " + n.Text);
 			}
 			if (dlg != null) {
 				dlg.Close();
