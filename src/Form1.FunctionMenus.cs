@@ -25,19 +25,19 @@ namespace ICalc
             if (Nodes == null) { return; }
 
             CMsgDlg progress = null; progress = new CMsgDlg().ShowProgress(this, "Integrating data...", "Integral", "Cancel");
-            int a = 0;
+            int nDone = 0;
             foreach(TreeNode nd in Nodes)
             {
 
                 if (progress != null)
                 {
-                    if ((progress.Result((double)(a += 1) / Nodes.Count, "")) == "Cancel") { return; }
+                    if ((progress.Result((double)(nDone += 1) / Nodes.Count, "")) == "Cancel") { return; }
                 }
                 Status("");
                 bool bGsMPS2 = bVelocity;
                 CFileData.CChData ch = (CFileData.CChData)nd.Tag;
                 double[] data = CFileData.ChData(nd);
-                string unit = "", descr = ""; string typ = "";
+                string unit = "", newtyp = ""; string typ = "";
                 object ISOsub = CFileData.ISOSubCode("SEN", ch.ISOcode); typ = ISOsub == null ? "" : (string)ISOsub;
                 switch (typ)
                 {
@@ -47,7 +47,7 @@ namespace ICalc
                         // reached for AC channels.
                         if (bIntegral) { bGsMPS2 = true; }
                         unit = bGsMPS2 ? "m/s" : "m";
-                        descr = bGsMPS2 ? "VE" : "DS"; //velocity or displacement
+                        newtyp = bGsMPS2 ? "VE" : "DS"; //velocity or displacement
                         break;
                     case "VE": case "AV":
                         if (!(bGsMPS2))
@@ -57,7 +57,7 @@ namespace ICalc
                             unit = ch.Unit.Substring(0, ch.Unit.IndexOf('/'));
                             // Angular velocity integrates to an angle; linear velocity integrates
                             // to a displacement.
-                            descr = typ == "VE" ? "DS" : "AN";
+                            newtyp = typ == "VE" ? "DS" : "AN";
                         }
                         else
                         {
@@ -71,7 +71,7 @@ namespace ICalc
                         // it again, so integrating and then differentiating restores the original
                         // unit text.
                         unit = "∫" + ch.Unit;
-                        descr = "00"; //generic
+                        newtyp = "00"; //generic
                         break;
                 }
 
@@ -116,7 +116,7 @@ namespace ICalc
                 {
                     // Continue/Cancel is offered only while more channels remain. On the last
                     // channel the dialog is shown without those choices.
-                    if (new CMsgDlg().ShowDialog("Error - operation failed!", "mnuFunctions_Integrate_Click", a < Nodes.Count ? new string[] { "Continue", "Cancel" } : null) == "Cancel")
+                    if (new CMsgDlg().ShowDialog("Error - operation failed!", "mnuFunctions_Integrate_Click", nDone < Nodes.Count ? new string[] { "Continue", "Cancel" } : null) == "Cancel")
                     {
                         break;
                     }
@@ -124,7 +124,7 @@ namespace ICalc
                 }
                 // ISO position 12 receives the new dimension code (VE, DS, AN or 00), and position
                 // 0 is set to "X". This marks the channel as derived.
-                string isocode = ch.ISOcode.ReplaceAt(12, typ = descr);
+                string isocode = ch.ISOcode.ReplaceAt(12, typ = newtyp);
                 isocode = isocode.ReplaceAt(0, typ = "X");
                 new CFileData().InitFData(nodename, isocode, label, ch.CFC, unit, "", ch.SampleRate.ToString(), ch.t0, ch.t1, data, ch.Zeroed);
                 treeViewAdd(nodename, true);
@@ -161,25 +161,25 @@ namespace ICalc
                 CFileData.CChData ch = (CFileData.CChData)nd.Tag;
                 // This also stores the loaded samples on the source channel.
                 double[] data = ch.Data = CFileData.ChData(nd);
-                string unit = "", descr = "", typ = "";
+                string unit = "", newtyp = "", typ = "";
                 bool bGsFirst = false;
                 object ISOsub = CFileData.ISOSubCode("SEN", ch.ISOcode); typ = ISOsub == null ? "" : (string)ISOsub;
                 switch (typ)
                 {
                     case "VE": case "AV":
-                        descr = "AC";
+                        newtyp = "AC";
                         // A velocity in m/s differentiates to an acceleration reported in g. The
                         // derivative function does that conversion when bGsFirst is set. Any other
                         // velocity unit gets a symbolic d(...)/dt unit.
                         if (ch.Unit == "m/s") { unit = "g"; bGsFirst = true; } else { unit = "d(" + ch.Unit + ")/dt"; }
                         break;
                     case "DS":
-                        descr = "VE";
+                        newtyp = "VE";
                         unit = ch.Unit + "/s";
                         break;
                     default:
                         Status("Warning - unrecognized units...");
-                        descr = "00";
+                        newtyp = "00";
                         // This undoes the '∫' prefix added by the integral, e.g. "∫N" becomes "N".
                         // The check reads ch.Unit[0], so the unit must be non-empty.
                         if (ch.Unit[0] == '∫') { unit = ch.Unit.Remove(0, 1); }
@@ -204,7 +204,7 @@ namespace ICalc
                     continue;
                 }
                 string nodename = treeViewUNodeName("Data_derivative");
-                string isocode = ch.ISOcode.ReplaceAt(12, typ = descr);
+                string isocode = ch.ISOcode.ReplaceAt(12, typ = newtyp);
                 isocode = isocode.ReplaceAt(0, typ = "X");
 
                 new CFileData().InitFData(nodename, isocode, "V", ch.CFC, unit, "", ch.SampleRate.ToString(), ch.t0, ch.t1, data, ch.Zeroed);
@@ -310,22 +310,22 @@ namespace ICalc
         {
             double[] ACZ = null;            
             double[] FOZ = null;
-            CFileData.CChData chR = null, chFOZ = null;
+            CFileData.CChData ch0 = null, ch1 = null;
             string unit = "";
             List<TreeNode> Nodes = GetChkNodes();
             if ((Nodes != null) && (Nodes.Count == 2))
             {
-                chR = ((CFileData.CChData)Nodes[0].Tag); chR.Data = CFileData.ChData(Nodes[0]);
-                chFOZ = ((CFileData.CChData)Nodes[1].Tag); chFOZ.Data = CFileData.ChData(Nodes[1]);
+                ch0 = ((CFileData.CChData)Nodes[0].Tag); ch0.Data = CFileData.ChData(Nodes[0]);
+                ch1 = ((CFileData.CChData)Nodes[1].Tag); ch1.Data = CFileData.ChData(Nodes[1]);
                 // Characters 12..14 of the ISO code hold the dimension and direction, here ACZ or
                 // FOZ.
-                string case_ACZ = chR.ISOcode.Substring(12, 3), case_FOZ = chFOZ.ISOcode.Substring(12, 3);
+                string typ0 = ch0.ISOcode.Substring(12, 3), typ1 = ch1.ISOcode.Substring(12, 3);
                 // The two channels may be selected in either order. If both have the same type,
                 // one array stays null and the error below is shown.
-                if (case_ACZ == "ACZ") { ACZ = chR.Data; }
-                else if (case_ACZ == "FOZ") { FOZ = chR.Data; unit = chR.Unit; }
-                if (case_FOZ == "ACZ") { ACZ = chFOZ.Data; }
-                else if (case_FOZ == "FOZ") { FOZ = chFOZ.Data; unit = chFOZ.Unit; }
+                if (typ0 == "ACZ") { ACZ = ch0.Data; }
+                else if (typ0 == "FOZ") { FOZ = ch0.Data; unit = ch0.Unit; }
+                if (typ1 == "ACZ") { ACZ = ch1.Data; }
+                else if (typ1 == "FOZ") { FOZ = ch1.Data; unit = ch1.Unit; }
 
             }
             if ((ACZ == null) || (FOZ == null))
@@ -348,15 +348,15 @@ namespace ICalc
             if (dat == null) { Status("Error calculating Mass Compensation"); return; }
             string nodename = treeViewUNodeName("Data_MComp");
             string isocode = "";
-            for (int i = 0; i < chR.ISOcode.Length; i++)
+            for (int i = 0; i < ch0.ISOcode.Length; i++)
             {
-                if (chR.ISOcode[i] == chFOZ.ISOcode[i]) { isocode += (chR.ISOcode[i]); }
+                if (ch0.ISOcode[i] == ch1.ISOcode[i]) { isocode += (ch0.ISOcode[i]); }
                 else { isocode += "0"; }
             }
             // This overwrites four characters starting at index 2 of the merged ISO code with
             // "MCOM".
             isocode = isocode.ReplaceAt(2, "MCOM");
-            new CFileData().InitFData(nodename, isocode, "Mass Compensated FOZ", chFOZ.CFC, unit, "", chFOZ.SampleRate.ToString(), chFOZ.t0, chFOZ.t1, dat, chR.Zeroed && chFOZ.Zeroed);
+            new CFileData().InitFData(nodename, isocode, "Mass Compensated FOZ", ch1.CFC, unit, "", ch1.SampleRate.ToString(), ch1.t0, ch1.t1, dat, ch0.Zeroed && ch1.Zeroed);
             treeViewAdd(nodename, true);
         }
         private void mnuScripts_Click(object sender, EventArgs e)
