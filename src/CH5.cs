@@ -58,7 +58,7 @@ namespace ICalc
 
                 for (int i = 0; i < datacnt; i++)
                 {
-                    childgroupname = H5L.getNameByIndex(groupId, pathname, H5IndexType.NAME, H5IterationOrder.NATIVE, (long)i);
+                    childgroupname = H5L.getNameByIndex(groupId, pathname, H5IndexType.NAME, H5IterationOrder.NATIVE, i);
                     pathname1 = pathname + "/" + childgroupname;
                     childgroupId = H5G.open(FileId, pathname1);
 
@@ -148,7 +148,7 @@ namespace ICalc
                 //Get Channel Infomation
                 string pathname = @"/Datasets";
                 var groupId = H5G.open(FileId, pathname);
-                var childgroupname = H5L.getNameByIndex(groupId, pathname, H5IndexType.NAME, H5IterationOrder.NATIVE, (long)(channel - 1));
+                var childgroupname = H5L.getNameByIndex(groupId, pathname, H5IndexType.NAME, H5IterationOrder.NATIVE, channel - 1);
                 string pathname1 = pathname + "/" + childgroupname;
                 var childgroupId = H5G.open(FileId, pathname1);
                 double factor = Convert.ToDouble(H5GetAttr(childgroupId, pathname1, "Scale Factor"));
@@ -205,8 +205,7 @@ namespace ICalc
                 int stringSize = H5T.getSize(attrType);
                 Byte[] buffer = new Byte[stringSize];
                 H5A.read(attrId, attrType, new H5Array<byte>(buffer));
-                string descriptor = System.Text.Encoding.ASCII.GetString(buffer);
-                return descriptor;
+                return System.Text.Encoding.ASCII.GetString(buffer);
             }
             catch (H5AopenByNameException) { }
             catch (H5AreadException) { }
@@ -244,7 +243,7 @@ namespace ICalc
                 int lc = 1;
                 CFileData td;
                 CFileData.CChData d;
-                bool calfg;
+                bool bLoadedHere;
                 foreach (TreeNode n in chkNodes)
                 {
                     if (progress.Result((double)lc++ / chkNodes.Count, "") == "Cancel")
@@ -259,8 +258,8 @@ namespace ICalc
                     td = (CFileData)n.Parent.Tag;
                     d = (CFileData.CChData)n.Tag;
                     // Channels whose data are not in memory are loaded just for the export, and
-                    // calfg makes sure they are released again afterwards.
-                    if (calfg = (d.Data == null))
+                    // bLoadedHere makes sure they are released again afterwards.
+                    if (bLoadedHere = (d.Data == null))
                     {
                         if ((d.Data = CFileData.ChData(n)) == null)
                         {
@@ -285,11 +284,11 @@ namespace ICalc
                         else if (val > Int16.MaxValue) { val = Int16.MaxValue; }
                         cdata[i] = Convert.ToInt16(val);
                     }
-                    if (calfg) { d.Data = null; }
+                    if (bLoadedHere) { d.Data = null; }
                     // Subgroup names are the channel number padded to three digits, so two
                     // selected channels with the same number in one export would collide.
                     var subgroupId = H5G.create(groupId, d.ch.ToString("000"));                      // Create Subgroup
-                    var dataspaceId = H5S.create_simple(1, new long[] { (long)cdata.Length });  // Create Dataspace
+                    var dataspaceId = H5S.create_simple(1, new long[] { cdata.Length });  // Create Dataspace
                     var datasetId = H5D.create(subgroupId, ": Strain_RawYData", H5T.H5Type.NATIVE_SHORT, dataspaceId);   // Create Dataset
                     H5D.write<short>(datasetId, new H5DataTypeId(H5T.H5Type.NATIVE_SHORT), new H5Array<short>(cdata));
                     H5D.close(datasetId);
@@ -316,20 +315,20 @@ namespace ICalc
                     // "Sampling Rate" is written as SampleRate/1000 while "sampleRate" below keeps
                     // the full value.
                     H5WriteAttr(subgroupId, "Sampling Rate", (d.SampleRate / 1000).ToString());
-                    string tmp;
+                    string category;
                     switch (d.Unit.ToUpper())
                     {
-                        case "N":           tmp = "Force";      break;
-                        case "NM":          tmp = "Moment";     break;
-                        case "G":           tmp = "Acceleration"; break;
-                        case "MV":          tmp = "Milivolts";  break;
-                        case "V":           tmp = "Volts";      break;
-                        case "IN":          tmp = "Inches"; break;
-                        case "DEG":         tmp = "Degrees"; break;
-                        default:            tmp = d.Unit; break;
+                        case "N":           category = "Force";      break;
+                        case "NM":          category = "Moment";     break;
+                        case "G":           category = "Acceleration"; break;
+                        case "MV":          category = "Milivolts";  break;
+                        case "V":           category = "Volts";      break;
+                        case "IN":          category = "Inches"; break;
+                        case "DEG":         category = "Degrees"; break;
+                        default:            category = d.Unit; break;
                     }
 
-                    H5WriteAttr(subgroupId, "Channel Label:Category", tmp);
+                    H5WriteAttr(subgroupId, "Channel Label:Category", category);
 
                     // A channel counts as anthropomorphic when it has any dummy label text.
                     H5WriteAttr(subgroupId, "Channel Label:Modifier", d.ATD != "" ? "Anthropomorphic" : "Structure");
@@ -416,11 +415,11 @@ namespace ICalc
         {
             //  Create the attribute
             if (string.IsNullOrEmpty(text)) { text = " "; }
-            byte[] nameBytes = Encoding.ASCII.GetBytes(text);
+            byte[] textBytes = Encoding.ASCII.GetBytes(text);
             H5DataTypeId attr_type = H5T.create(H5T.CreateClass.STRING, text.Length);
             H5DataSpaceId spaceId = H5S.create(H5S.H5SClass.SCALAR);
             H5AttributeId attrId = H5A.create(group, name, attr_type, spaceId);
-            H5A.write(attrId, attr_type, new H5Array<byte>(nameBytes));
+            H5A.write(attrId, attr_type, new H5Array<byte>(textBytes));
             H5A.close(attrId);  //  Terminate access to the attribute
             H5S.close(spaceId);
             H5T.close(attr_type);
