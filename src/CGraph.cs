@@ -638,7 +638,7 @@ namespace ICalc
 
       // The same arrays are filled again for the lower limit using IAlo; this is safe only because
       // DataBindXY copied the earlier values into points.
-      lht = nij.IAlo[1] * 0.25;
+      lht = nij.IAlo[1] * ht;
       hx[1] = (x[0] - x[1]) * nij.IAlo[1] / nij.IAtb[0];
       hy[1] = hx[1] - lht;
       hx[2] = nij.IAlo[1];
@@ -824,7 +824,7 @@ namespace ICalc
         int w = TextRenderer.MeasureText(name, chArea.AxisX.LabelStyle.Font).Width + 1;
         // The label is made about the width of its text; for example 60 px at grid interval 10
         // gives dx = 2, so the label spans x ± 2.
-        double dx = (double)w * chArea.AxisX.MajorGrid.Interval / 300;
+        double dx = w * chArea.AxisX.MajorGrid.Interval / 300;
         chArea.AxisX.CustomLabels.Add(x - dx, x + dx, name, 1, LabelMarkStyle.None);
       }
     }
@@ -1114,10 +1114,10 @@ namespace ICalc
           if (chArea.AxisX.IsLogarithmic) {
             // The maximum is saved before leaving log mode and set again after; the minimum of 1
             // that log mode set goes back to automatic.
-            double min = chArea.AxisX.Maximum;
+            double max = chArea.AxisX.Maximum;
             chArea.AxisX.IsLogarithmic = false;
             chArea.AxisX.Title = chArea.AxisX.Title.Replace(" (Log scale)", "");
-            chArea.AxisX.Maximum = min;
+            chArea.AxisX.Maximum = max;
             chArea.AxisX.Minimum = double.NaN;
           }
           break;
