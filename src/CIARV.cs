@@ -563,7 +563,7 @@ namespace ICalc {
             if (iatmax < 60.0) {
                 iatmax = 60.0;
             }
-            double inc = iatmax / (double)len;
+            double inc = iatmax / len;
             i = 0;
             double xaxis = 0;
             while (i < len && xaxis <= iatmax) {
