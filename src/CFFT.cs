@@ -51,11 +51,11 @@ namespace ICalc
             double deltaF = samplerate / rdata.Length;
             // The corner is 5/3 of the class, except CFC 1000, which uses 1650 instead of 1667.
             // CFC 600 gives 1000.
-            double strcfc = (cfc == 1000 ? 1650 : cfc * 5.0 / 3.0);
+            double fcorner = (cfc == 1000 ? 1650 : cfc * 5.0 / 3.0);
             for (int i = 0; i < rdata.Length; i++)
             {
                 // Bin N-i holds the negative of frequency i*deltaF and gets the same attenuation.
-                double arg1 = Math.Min(i, rdata.Length - i) * deltaF / strcfc;
+                double arg1 = Math.Min(i, rdata.Length - i) * deltaF / fcorner;
                 double arg2 = Math.Pow(arg1, 8);
                 // Butterworth-style gain 1/sqrt(1+x^8), four poles. At the corner x=1 it is
                 // 1/sqrt(2), about -3 dB.
@@ -91,7 +91,7 @@ namespace ICalc
 
         #region Data extension
         /// <summary>
-        /// Pads to NextPow2 length. post_extra samples go in front, mirrored about the first value
+        /// Pads to NextPow2 length. front_extra samples go in front, mirrored about the first value
         /// through 2*d-x and tapered to zero at index 0. The rest go behind, mirrored the same way
         /// about the last value and tapered to zero. With 10 samples and NextPow2=16, 3 go in
         /// front and 3 behind.
@@ -102,38 +102,38 @@ namespace ICalc
             double[] retval = new double[newLgh];
             int last = indata.Length - 1;
             int extra = newLgh - indata.Length;
-            int pre_extra = extra / 2;
-            int post_extra = extra - pre_extra;
+            int back_extra = extra / 2;
+            int front_extra = extra - back_extra;
 
             double d;
-            for (int i = 1; i <= post_extra; i++)
+            for (int i = 1; i <= front_extra; i++)
             {
                 d = indata[0];
-                retval[post_extra - i] = (2 * d - indata[i]) * (post_extra - i) / post_extra;
+                retval[front_extra - i] = (2 * d - indata[i]) * (front_extra - i) / front_extra;
             }
-            int sum = last + post_extra;
+            int sum = last + front_extra;
             for (int i = 0; i <= last; i++)
             {
-                retval[i + post_extra] = indata[i];
+                retval[i + front_extra] = indata[i];
             }
-            for (int i = 1; i <= pre_extra; i++)
+            for (int i = 1; i <= back_extra; i++)
             {
-                retval[i + sum] = (2 * indata[last] - indata[last - i]) * (pre_extra - i) / pre_extra;
+                retval[i + sum] = (2 * indata[last] - indata[last - i]) * (back_extra - i) / back_extra;
             }
             return retval;
         }
 
         /// <summary>
-        /// Skips the post_extra samples that Prepare put in front. The computation matches
+        /// Skips the front_extra samples that Prepare put in front. The computation matches
         /// Prepare's ceiling half.
         /// </summary>
         private double[] Remove(double[] indata, int lenOrigData)
         {
             int extra = indata.Length - lenOrigData;
-            int pre_extra = extra - extra / 2;
+            int front_extra = extra - extra / 2;
             double[] retval = new double[lenOrigData];
             for (int i = 0; i < lenOrigData; i++)
-                retval[i] = indata[i + pre_extra];
+                retval[i] = indata[i + front_extra];
             return retval;
         }
         #endregion
