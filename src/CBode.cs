@@ -59,10 +59,10 @@ namespace ICalc
             //Ask for parameters
             List<string> slist = new CMsgDlg().ShowDialogTextBox("Bode Parameters",
             new string[]{
-                "CFC:"+'\x1e'+_CFC.ToString()+"    ",
-                "Data length:"+'\x1e'+_DataLength.ToString()+"     ",
-                "Sample rate:"+'\x1e'+_SampleRate.ToString()+"     ",
-                "No. of poles:"+'\x1e'+_nPoles.ToString()+"       ",
+                "CFC:"+CMsgDlg.escRec+_CFC.ToString()+"    ",
+                "Data length:"+CMsgDlg.escRec+_DataLength.ToString()+"     ",
+                "Sample rate:"+CMsgDlg.escRec+_SampleRate.ToString()+"     ",
+                "No. of poles:"+CMsgDlg.escRec+_nPoles.ToString()+"       ",
             }, null);
 
             // slist[0] holds the button pressed, and the four entered values follow in order.
