@@ -112,14 +112,14 @@ namespace ICalc
 				object wrap = WdFindWrap.wdFindContinue;
 				// In positional order this flag is Forward, so the search runs forward and wraps
 				// to continue.
-				object match = true;
+				object forward = true;
 				object nothing = System.Reflection.Missing.Value;
 
 				if (rng != null)
-					return rng.Find.Execute(ref what, ref nothing, ref nothing, ref nothing, ref nothing, ref nothing, ref match, ref wrap, ref nothing,
+					return rng.Find.Execute(ref what, ref nothing, ref nothing, ref nothing, ref nothing, ref nothing, ref forward, ref wrap, ref nothing,
 						ref nothing, ref nothing, ref nothing, ref nothing, ref nothing, ref nothing);
 				
-				return _WDapp.Selection.Find.Execute(ref what, ref nothing, ref nothing, ref nothing, ref nothing, ref nothing, ref match,
+				return _WDapp.Selection.Find.Execute(ref what, ref nothing, ref nothing, ref nothing, ref nothing, ref nothing, ref forward,
 					ref wrap, ref nothing, ref nothing, ref nothing, ref nothing, ref nothing, ref nothing, ref nothing);
 			}
 			catch (Exception)
@@ -202,7 +202,7 @@ namespace ICalc
 							}
 						}
 						// The dialog splits each entry at char 30 into label and default text.
-						parseM.Add(s + ":" + (char)30 + sstr);
+						parseM.Add(s + ":" + CMsgDlg.escRec + sstr);
 					}
 					var resultsList = new CMsgDlg().ShowDialogTextBox("Report Style: " + _report_style, parseM.ToArray(), null);
 					if (resultsList[0] != "Cancel")
