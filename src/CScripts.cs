@@ -472,7 +472,7 @@ namespace ICalc
             var msgDlg = new CMsgDlg().ShowProgress(f1, "Running Group Compare script...", "Script", "Cancel");
 
             bool wasCanceled = false;
-            bool leaveLoop = false;
+            bool groupFound = false;
 
             bool getV = (attr & ScriptAttributes.Velocity) == ScriptAttributes.Velocity;
             bool getD = (attr & ScriptAttributes.Displacement) == ScriptAttributes.Displacement;
@@ -491,7 +491,7 @@ namespace ICalc
                 var data1 = (CFileData.CChData)chkNodes[i].Tag;
                 string match1 = "";
                 string match2 = "";
-                leaveLoop = false;
+                groupFound = false;
                 // Holds the last index checked for this group, so the loop below unchecks
                 // everything from i up to it.
                 int endj = i;
@@ -506,12 +506,12 @@ namespace ICalc
                     {
                         chkNodes[k].Checked = true;
                         endj = k;
-                        leaveLoop = true;
+                        groupFound = true;
                         match1 = match2;
                     }
                 }
 
-                if (leaveLoop)
+                if (groupFound)
                 {
                     // Progress and cancel are checked only when a group is found.
                     if (msgDlg.Result((double)j / chkNodes.Count) == "Cancel")
