@@ -123,12 +123,12 @@ namespace ICalc
         internal string Exceeded(DataGridView dGV)
         {
             if (dGV == null) return "Err";
-            int count = dGV.ColumnCount - 1;
+            int lastCol = dGV.ColumnCount - 1;
             int exceeded = 0;
 
             for (int i = 0; i < dGV.RowCount; i++)
             {
-                var result = dGV.Rows[i].Cells[count].Value.ToString();
+                var result = dGV.Rows[i].Cells[lastCol].Value.ToString();
                 if (result == "Fail") { exceeded++; continue; }
 
                 if (int.TryParse(result.Replace("%", ""), System.Globalization.NumberStyles.Integer | System.Globalization.NumberStyles.AllowThousands, null, out int pIA) && pIA >= 75)
