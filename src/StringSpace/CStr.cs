@@ -102,12 +102,12 @@ namespace StringSpace
         {
             if (str == null) return null;
             string strint = "";
-            foreach (char skr in str)
+            foreach (char ch in str)
             {
                 // Only the first run of number characters is kept, e.g. "ab12.6cd" gives 13.
-                if (Char.IsDigit(skr) || skr == '-' || skr == '.' || skr == '+' || skr ==',')
+                if (Char.IsDigit(ch) || ch == '-' || ch == '.' || ch == '+' || ch ==',')
                 {
-                    strint += skr;
+                    strint += ch;
                     continue;
                 }
                 if (strint != "") break;
