@@ -148,12 +148,12 @@ namespace ICalc
             newBtn.Size = _btnSize;
             newBtn.AutoSize = true;
             // adjust button width for long text
-            int w1 = TextRenderer.MeasureText(btnText, newBtn.Font).Width;
+            int nTextWidth = TextRenderer.MeasureText(btnText, newBtn.Font).Width;
             // Adds 8 pixels of padding. If the text is 90 pixels wide, the button becomes 98 wide
             // instead of 75, and its left edge moves 23 pixels further left.
-            if (w1 + 8 > _btnSize.Width)
+            if (nTextWidth + 8 > _btnSize.Width)
             {
-                newBtn.Width = w1 + 8;
+                newBtn.Width = nTextWidth + 8;
                 nLeft -= newBtn.Width - _btnSize.Width;
             }
             newBtn.Location = new Point(nLeft, nTop);
