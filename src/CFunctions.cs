@@ -728,9 +728,9 @@ namespace ICalc
 			return i;
 		}
 		
-		#region ----------- Line sees and intersections ------------
+		#region ----------- Line segments and intersections ------------
 		//---------------------------------------------------------------------
-		// Line sees and intersections
+		// Line segments and intersections
 		//---------------------------------------------------------------------
 
 		/// <summary> Calculates x and y intersections of 2 lines defined by
@@ -857,6 +857,6 @@ namespace ICalc
 			 // The bounds may be given in either order.
 			 return (x0 <= x && x <= x1) || (x1 <= x && x <= x0);
 		}
-		#endregion line sees
+		#endregion line segments
    }
 }

@@ -29,7 +29,7 @@ namespace ICalc
             Modified = false;
         }
         public static void Clear()
-        { if (!Modified) { _tbxT0.Text = _tbxT1.Text = ""; _t0 = _t0 = _t1 = null; } }
+        { if (!Modified) { _tbxT0.Text = _tbxT1.Text = ""; _t0 = _t1 = null; } }
         public static void TimeRange(double t0, double t1)
         {
             if (!Modified)

@@ -213,7 +213,7 @@ namespace ICalc
 
             // The result is the text of whichever filter-standard menu item is checked, with
             // Butterworth used when FFT is not checked.
-            _filter_std = mnuSettings_FilterStd_FFT.Checked ? _filter_std = mnuSettings_FilterStd_FFT.Text : _filter_std = mnuSettings_FilterStd_BW.Text;
+            _filter_std = mnuSettings_FilterStd_FFT.Checked ? mnuSettings_FilterStd_FFT.Text : mnuSettings_FilterStd_BW.Text;
 
             // Time range lock/set ---------
             if (Properties.Settings.Default.t0 != Int16.MaxValue)
@@ -341,20 +341,13 @@ namespace ICalc
 
         private void mnuFileOpen_Click(object sender, EventArgs e)
         {   // Open file(s) via the File, Open menu
-            string[] ExtArray;
-
             OpenFileDialog dlgFile = new OpenFileDialog();
             dlgFile.Filter = "All Files (*.*)|*.*|CSV (Comma delimited) (.csv)|*.csv|H5 (HDF5) (.h5)|*.h5|Hdf5 (HDF5) (.hdf5)|*.hdf5";
             dlgFile.Multiselect = true;
             if (dlgFile.ShowDialog() == DialogResult.OK)
             {
-                // ExtArray is indexed in step with FileNames; both arrays come from the same
-                // dialog, so they have equal length.
-                int i = 0;
-                ExtArray = dlgFile.SafeFileNames;
                 foreach (string FPath in dlgFile.FileNames)
                 {
-                    string Ext = ExtArray[i++];
                     treeViewAdd(FPath);
                 }
             }
