@@ -88,8 +88,7 @@ namespace ICalc
         {
             if (btnText == null)
             {
-                // The "\x0D" prefix is escDef, so OK becomes the default button.
-                btnText = new []{ "\x0DOK", "Cancel" };     // default buttons
+                btnText = new []{ escDef + "OK", "Cancel" };     // default buttons
             }
 
             // Buttons are added from last to first, and each new one goes to the left of the
@@ -301,7 +300,7 @@ namespace ICalc
             }
             if (btnText == null)
             {
-                btnText = new []{ "\x0DOK", "Cancel" };     // default buttons
+                btnText = new []{ escDef + "OK", "Cancel" };     // default buttons
             }
             AddButtons(btnText);
 
@@ -437,7 +436,7 @@ namespace ICalc
             }
             if (btnText == null)
             {
-                ShowDialog(lblText, caption, new []{ "\x0DOK", "Cancel" });     // default buttons
+                ShowDialog(lblText, caption, new []{ escDef + "OK", "Cancel" });     // default buttons
             }
             else
             {
