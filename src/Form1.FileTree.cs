@@ -308,7 +308,7 @@ namespace ICalc
             tbnRemove.Enabled = tbnCopy.Enabled = tbnPaste.Enabled = tbnGraph.Enabled = tbnDwell.Enabled = tbnSaveAs.Enabled = bSelected;
             mnuEdit.Enabled = ctxMenuTree_EditISOCode.Enabled = ctxMenuTree_RenameCh.Enabled = bSelected;
 
-            mnuScripts_IARVsOnly.Enabled = bIARVstd; // pelvis test tag
+            mnuScripts_IARVsOnly.Enabled = bIARVstd;
             bool HasChannels = !(treeView.Nodes.Count == 0);
             tbnRemoveAll.Enabled = HasChannels;
 
